@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using DevExpress.Xpo;
+using SelsaRio.Config.Common;
+using SelsaRio.Config.ConfigurationSetting.ConfigurationSeries;
+using System.Net.NetworkInformation;
+
+namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
+{
+    public class Tempod_50XB : CFGBuilderPage
+    {
+        private string _VerifyPwd;
+
+        TempodSeries TSeries = null;
+
+        public Tempod_50XB(string verifyPwd)
+        {
+            _VerifyPwd = verifyPwd;
+
+            TSeries = new TempodSeries();
+        }
+
+        public override byte[] DeviceModel
+        {
+            get;
+            set;
+        }
+        
+        public override byte[] FirmWare
+        {
+            get;
+            set;
+        }
+
+        public override void BuildPage1(ConfigurationInfo setting, out byte[] Page1)
+        {
+            try
+            {
+                TempodPage1 TP1 = new TempodPage1();
+                TP1.DeviceModel = setting.DeviceCode.HexToByte();
+                TP1.FirmWare = setting.MinFw.DecimalToHex().HexToByte();
+                TP1.CFGFileTimeZone = Utils.ParseTimezone(setting.CFGFileTimeZone);
+                TP1.ConfingPwd = Utils.SettingConfingPwd(_VerifyPwd, setting.AccessKey, setting.EnableAccessKeySetup.Value, setting.EnableAccessKey).HexToByte();
+                TSeries.Page1(TP1, out Page1);
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        public override void BuildPage2(ConfigurationInfo setting, out byte[] Page2)
+        {
+            TempodPage2 TP2 = new TempodPage2();
+            TP2.LoggingInterval = setting.LoggingInterval.Value.ToString("x4").HexToByte();
+            TP2.LoggingCycle = setting.LoggingCycle.Value.ToString("x4").HexToByte();
+
+            if (setting.StartMode == 1)
+            {
+                TP2.StartDelay = setting.StartDelay.Value.ToString("X4").HexToByte();
+            }
+            else if (setting.StartMode == 2)
+            {
+                TP2.StartTime = Utils.DateTimeToHex(setting.StartTime.Value).HexToByte();
+            }
+            else if (setting.StartMode == 3)
+            {
+                if (setting.TempCondHi.HasValue)
+                {
+                    TP2.TempCondHi = Utils.TUXTempValueToHex(setting.TempCondHi.Value.ToString()).HexToByte();
+                }
+                if (setting.TempCondLo.HasValue)
+                {
+                    TP2.TempCondLo = Utils.TUXTempValueToHex(setting.TempCondLo.Value.ToString()).HexToByte();
+                }
+            }
+
+            TP2.EnableRepeatStart = (setting.EnableRepeatStart.Value) ? "01".HexToByte() : "00".HexToByte();
+            TP2.DisableStopButton = (setting.DisableStopButton.Value) ? "00".HexToByte() : "01".HexToByte();
+
+            int almType = 0;
+            if (setting.Sensors.Count > 0)
+                almType = (int)setting.Sensors[0].AlarmModeList;
+            TP2.AlarmType = almType;
+            List<CTempAlarm> CTempAlarms = null;
+            if (almType == (int)Constants.AlarmModeEnum.Separately)
+            {
+                CTempAlarms = new List<CTempAlarm>();
+                foreach (var keypair in setting.Sensors)
+                {
+                    CTempAlarm CA = new CTempAlarm();
+                    CA.AlarmZone = keypair.AlarmZone;
+                    if (keypair.SensorNo == 1 && (keypair.AlarmZone == "H1" || keypair.AlarmZone == "HI" || keypair.AlarmZone == "H1(HI)"))
+                    {
+                        CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "1", Utils.ConvertAlarmType(keypair.AlarmType)), 2)) };
+                    }
+
+                    if (keypair.SensorNo == 1 && (keypair.AlarmZone == "L1" || keypair.AlarmZone == "L1(LO)" || keypair.AlarmZone == "LO"))
+                    {
+                        CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "0", Utils.ConvertAlarmType(keypair.AlarmType)), 2)) };
+                    }
+                    CA.AlarmLimit = Utils.TempValueToHex(keypair.AlarmLimit.ToString()).HexToByte();
+                    CA.AlarmDelay = keypair.AlarmDelay.Value.ToString("x6").HexToByte();
+                    CTempAlarms.Add(CA);
+                }
+            }
+            else if (almType == (int)Constants.AlarmModeEnum.Lump)
+            {
+                CTempAlarms = new List<CTempAlarm>();
+                foreach (var keypair in setting.Sensors.OrderBy(e => e.AlarmZone))
+                {
+                    CTempAlarm CA = new CTempAlarm();
+                    CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, Utils.GetIndexByAlarmZone(keypair.AlarmZone) <= 2 ? "1" : "0", Utils.ConvertAlarmType(keypair.AlarmType)), 2)) };
+                    CA.AlarmLimit = Utils.TempValueToHex(keypair.AlarmLimit.ToString()).HexToByte();
+                    CA.AlarmDelay = keypair.AlarmDelay.Value.ToString("x6").HexToByte();
+                    CTempAlarms.Add(CA);
+                }
+            }
+
+
+            TP2.Unit = setting.Unit.Value.ToString("x2").HexToByte();
+            TP2.PDFDST = Convert.ToInt32(setting.PDFDST).ToString("X2").HexToByte();
+            TP2.PDFTimeZone = Utils.ParseTimezone(setting.PDFTimeZone);
+            TP2.PDFLanguage = new byte[] { Convert.ToByte((object)setting.PDFLanguage) };
+            TP2.PDFDateFormat = new byte[] { Convert.ToByte((object)setting.PDFDateFormat) };
+            TP2.PDFShowDataList = new byte[] { Convert.ToByte((setting.PDFShowDataList == true) ? "1" : "0") };
+            TP2.ShipmentNumber = Encoding.ASCII.GetBytes(setting.ShipmentNumber);
+            TP2.CompanyNumber = Encoding.ASCII.GetBytes(setting.CompanyNumber);
+            TP2.DeviceModel = DeviceModel;
+            TP2.FirmWare = FirmWare;
+            TSeries.Page2(TP2, out Page2);
+        }
+
+
+        public override void BuildPage3(ConfigurationInfo setting, out byte[] Page3)
+        {
+            TempodPage3 TP3 = new TempodPage3();
+            byte[] tripNote = Encoding.ASCII.GetBytes(setting.TripNote);
+            if (setting.PDFLanguage == 1)
+            {
+                var gb2312 = Encoding.GetEncoding("gb2312");
+                tripNote = gb2312.GetBytes(setting.TripNote);
+            }
+            TP3.TripNote = tripNote;
+            TP3.DeviceModel = DeviceModel;
+            TP3.FirmWare = FirmWare;
+            TSeries.Page3(TP3, out Page3);
+        }
+
+        public override void BuildPage4(ConfigurationInfo setting, out byte[] Page4)
+        {
+            TempodPage4 TP4 = new TempodPage4();
+            byte[] PDFReportTitle = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
+            if (setting.PDFLanguage == 1)
+            {
+                var gb2312 = Encoding.GetEncoding("gb2312");
+                PDFReportTitle = gb2312.GetBytes(setting.PDFReportTitle);
+            }
+            TP4.PDFReportTitle = PDFReportTitle;
+            TP4.DeviceModel = DeviceModel;
+            TP4.FirmWare = FirmWare;
+            TSeries.Page4(TP4, out Page4);
+        }
+    }
+}

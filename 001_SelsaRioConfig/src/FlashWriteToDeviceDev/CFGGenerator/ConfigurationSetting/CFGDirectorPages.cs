@@ -1,0 +1,33 @@
+using System.IO;
+using System.Linq;
+using System.IO.Compression;
+
+namespace SelsaRio.Config.ConfigurationSetting
+{
+    public class CFGDirectorPages
+    {
+        public void Construct(CFGBuilderPage builder, ConfigurationInfo setting, FileStream stream)
+        {
+            byte[] page1 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
+            byte[] page2 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
+            byte[] page3 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
+            byte[] page4 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
+            byte[] page5 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
+
+            builder.BuildPage1(setting, out page1);
+            builder.BuildPage2(setting, out page2);
+            builder.BuildPage3(setting, out page3);
+            builder.BuildPage4(setting, out page4);
+            builder.BuildPage5(setting, out page5);
+
+            BinaryWriter bw = new BinaryWriter(stream);
+            bw.Write(page1);
+            bw.Write(page3);
+            bw.Write(page2);
+            bw.Write(page4);
+            bw.Write(page5);
+            stream.Flush();
+            stream.Close();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using SelsaRio.Config.Common;
+
+namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
+{
+    class ITAG4_BIO : CfgFileCreator
+    {
+        public override byte[] DeviceModel { get; set; }
+        public override byte[] FireWare { get; set; }
+
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        {
+            if (setting.PDFLanguage == 1)
+            {
+                var gb2312 = Encoding.GetEncoding("gb2312");
+                temp = gb2312.GetBytes(TypeStr);
+            }
+        }
+        /// <summary>
+        /// 运输单信息
+        /// </summary>
+        /// <param name="setting"></param>
+        /// <param name="datas"></param>
+        public override void Page5SetDatas(ConfigurationInfo setting, ref byte[] datas)
+        {
+            if (setting.ShipmentInfo != null)
+                for (int i = 0; i < setting.ShipmentInfo.Count; i++)
+                {
+                    var item = setting.ShipmentInfo.ElementAt(i);
+                    Byte[] zeroarray = new byte[16 * 2 + 8];
+                    Byte[] byteKey = System.Text.Encoding.ASCII.GetBytes(item.Key);
+                    byteKey.CopyTo(zeroarray, 0);
+                    Byte[] bytevalue = System.Text.Encoding.ASCII.GetBytes(item.Value);
+                    bytevalue.CopyTo(zeroarray, 16);
+                    zeroarray.CopyTo(datas, i * 40);
+                }
+        }
+    }
+}

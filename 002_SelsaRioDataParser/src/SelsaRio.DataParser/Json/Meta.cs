@@ -1,0 +1,9 @@
+using System;
+
+namespace SelsaRio.DataParser.Json
+{
+    public class Meta
+    {
+        public String BGSN { get; set; }
+    }
+}

@@ -1,0 +1,43 @@
+namespace SelsaRio.DataParser.Common;
+
+public enum PdfParserRawFormatErr
+{
+            RawFormatErr101=101,
+            RawFormatErr102,
+            RawFormatErr103,
+            RawFormatErr104,
+            RawFormatErr105,
+            RawFormatErr106,
+            RawFormatErr107,
+            RawFormatErr108,
+            RawFormatErr109,
+            RawFormatErr110,
+            RawFormatErr111,
+            RawFormatErr112,
+            RawFormatErr113,
+            RawFormatErr114,
+
+            IllegalPubKey = 115,
+
+            RawFormatErr201 = 201,
+            RawFormatErr202,
+            RawFormatErr203,
+            RawFormatErr204,
+            RawFormatErr205,
+            RawFormatErr206,
+            RawFormatErr207,
+            RawFormatErr208,
+            RawFormatErr210 = 210,
+            RawFormatErr211,
+            RawFormatErr212,
+            RawFormatErr213,
+            RawFormatErr214,
+            RawFormatErr215,
+            RawFormatErr216,
+            RawFormatErr217,
+            RawFormatErr218,
+            RawFormatErr219,
+            RawFormatErr220,
+            RawFormatErr221,
+            RawFormatErr222,
+};
