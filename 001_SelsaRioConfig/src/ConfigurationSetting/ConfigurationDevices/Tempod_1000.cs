@@ -3,7 +3,6 @@ using SelsaRio.Config.Common;
 using System;
 using System.Text;
 using System.Collections.Generic;
-using SelsaRio.Config.Common.Exceptions;
 
 namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 {
@@ -46,18 +45,19 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             data.LoggingInterval = Utils.HexToByte(setting.LoggingInterval.Value.ToString("x4"));
             data.LoggingCycle = Utils.HexToByte(setting.LoggingCycle.Value.ToString("x4"));
+            data.StartMode = setting.StartMode;
 
 
-            if (setting.StartMode == (int)StartMode.StartOnTime)
+            if (setting.StartMode == (int)StartMode.Manual)
             {
                 data.StartDelay = Utils.HexToByte(setting.StartDelay.Value.ToString("X4"));
 
             }
-            else if (setting.StartMode == (int)StartMode.StartAtDateTime)
+            else if (setting.StartMode == (int)StartMode.Auto)
             {
                 data.StartTime = Utils.HexToByte(Utils.DateTimeToHex(setting.StartTime.Value));
             }
-            else if (setting.StartMode == (int)StartMode.StartOnTemp)
+            else if (setting.StartMode == (int)StartMode.Temp)
             {
                 data.TempCondOperator = setting.TempCondOperator;
                 if (setting.TempCondHi.HasValue)
@@ -102,6 +102,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 foreach (SensorInfo sensor in setting.Sensors)
                 {
                     CTempAlarm item = new CTempAlarm();
+                    item.AlarmZone = sensor.AlarmZone;
                     if (sensor.SensorNo == 1 && (sensor.AlarmZone == "H1" || sensor.AlarmZone == "H1(HI)" || sensor.AlarmZone == "HI"))
                     {
                         item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", (object)Convert.ToInt32(1), (object)Convert.ToInt32("1"), "00000", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
@@ -128,6 +129,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 foreach (SensorInfo sensor in setting.Sensors)
                 {
                     CTempAlarm item = new CTempAlarm();
+                    item.AlarmZone = sensor.AlarmZone;
                     int index = Utils.GetIndexByNewAlarmZone(sensor.AlarmZone);
 
                     if (sensor.AlarmZone == "H4" || sensor.AlarmZone == "L4")
@@ -147,7 +149,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
                             if (sensor.WarningEnable.Value)
                             {
-                                item.AlarmDelay = Utils.HexToByte(sensor.WarningDelay.Value.ToString("x6"));
+                                item.WarningDelay = Utils.HexToByte(sensor.WarningDelay.Value.ToString("x6"));
                             }
                         }
 
@@ -160,6 +162,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
 
 
+            data.TempAlarms = list;
             data.Unit = Utils.HexToByte(setting.Unit.Value.ToString("x2"));
             data.ProfileID = Encoding.ASCII.GetBytes(setting.ProfileID);
             data.PDFDST = Utils.HexToByte(Convert.ToInt32(setting.PDFDST).ToString("X2"));
@@ -216,7 +219,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             byte[] arrPage3 = Encoding.ASCII.GetBytes(setting.TripNote);
 
-            if (setting.PDFLanguage == (int)PDFLanguage.Chinese)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 Encoding enc = Encoding.GetEncoding("gb2312");
                 arrPage3 = enc.GetBytes(setting.TripNote);
@@ -235,7 +238,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             TempodSitePage4 data = new TempodSitePage4();
 
             byte[] arrPage4 = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
-            if (setting.PDFLanguage == (int)PDFLanguage.Chinese)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 Encoding enc = Encoding.GetEncoding("gb2312");
                 arrPage4 = enc.GetBytes(setting.PDFReportTitle);

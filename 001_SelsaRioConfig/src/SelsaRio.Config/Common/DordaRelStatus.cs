@@ -1,4 +1,3 @@
-using SelsaRio.Config.Utils;
 
 namespace SelsaRio.Config.Common
 {

@@ -57,6 +57,8 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             TempodPage2 page2 = new TempodPage2();
             page2.LoggingInterval = Utils.HexToByte(setting.LoggingInterval.Value.ToString("x4"));
             page2.LoggingCycle = Utils.HexToByte(setting.LoggingCycle.Value.ToString("x4"));
+            page2.StartMode = setting.StartMode;
+            page2.TempCondOperator = setting.TempCondOperator;
 
             if (setting.StartMode == 1)
             {
@@ -118,6 +120,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 foreach (var item in setting.Sensors.OrderBy(e => e.AlarmZone))
                 {
                     CTempAlarm tempAlarm = new CTempAlarm();
+                    tempAlarm.AlarmZone = item.AlarmZone;
                     tempAlarm.AlarmType = new byte[] {Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", 1,
                         Utils.GetIndexByAlarmZone(item.AlarmZone) > 2 ? "0" : "1",
                         "00000",
@@ -128,6 +131,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     tempAlarms.Add(tempAlarm);
                 }
             }
+            page2.TempAlarms = tempAlarms;
             page2.Unit = Utils.HexToByte(setting.Unit.Value.ToString("x2"));
             page2.PDFDST = Utils.HexToByte(Convert.ToInt32(setting.PDFDST).ToString("X2"));
             page2.PDFTimeZone = Utils.ParseTimezone(setting.PDFTimeZone);

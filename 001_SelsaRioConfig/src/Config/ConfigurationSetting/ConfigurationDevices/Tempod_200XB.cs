@@ -56,6 +56,8 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             page.LoggingInterval = setting.LoggingInterval.Value.ToString("x4").HexToByte();
             page.LoggingCycle = setting.LoggingCycle.Value.ToString("x4").HexToByte();
+            page.StartMode = setting.StartMode;
+            page.TempCondOperator = setting.TempCondOperator;
 
             if (setting.StartMode == 1)
             {
@@ -107,6 +109,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 foreach (SensorInfo sensor in setting.Sensors.OrderBy(e => e.AlarmZone))
                 {
                     a = new CTempAlarm();
+                    a.AlarmZone = sensor.AlarmZone;
                     a.AlarmType = new byte[1] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, (sensor.AlarmZone.GetIndexByAlarmZone() > 2 ? "0" : "1"), sensor.AlarmType.ConvertAlarmType()), 2)) };
                     a.AlarmLimit = sensor.AlarmLimit.ToString().TempValueToHex().HexToByte();
                     a.AlarmDelay = sensor.AlarmDelay.Value.ToString("x6").HexToByte();
@@ -114,6 +117,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 }
             }
 
+            page.TempAlarms = alarm;
             page.Unit = setting.Unit.Value.ToString("x2").HexToByte();
             page.PDFDST = Convert.ToInt32(setting.PDFDST).ToString("X2").HexToByte();
             page.PDFTimeZone = setting.PDFTimeZone.ParseTimezone();

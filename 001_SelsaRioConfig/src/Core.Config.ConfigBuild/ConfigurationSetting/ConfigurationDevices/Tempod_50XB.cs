@@ -56,6 +56,8 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             TempodPage2 TP2 = new TempodPage2();
             TP2.LoggingInterval = setting.LoggingInterval.Value.ToString("x4").HexToByte();
             TP2.LoggingCycle = setting.LoggingCycle.Value.ToString("x4").HexToByte();
+            TP2.StartMode = setting.StartMode;
+            TP2.TempCondOperator = setting.TempCondOperator;
 
             if (setting.StartMode == 1)
             {
@@ -112,6 +114,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 foreach (var keypair in setting.Sensors.OrderBy(e => e.AlarmZone))
                 {
                     CTempAlarm CA = new CTempAlarm();
+                    CA.AlarmZone = keypair.AlarmZone;
                     CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, Utils.GetIndexByAlarmZone(keypair.AlarmZone) <= 2 ? "1" : "0", Utils.ConvertAlarmType(keypair.AlarmType)), 2)) };
                     CA.AlarmLimit = Utils.TempValueToHex(keypair.AlarmLimit.ToString()).HexToByte();
                     CA.AlarmDelay = keypair.AlarmDelay.Value.ToString("x6").HexToByte();
@@ -120,6 +123,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             }
 
 
+            TP2.TempAlarms = CTempAlarms;
             TP2.Unit = setting.Unit.Value.ToString("x2").HexToByte();
             TP2.PDFDST = Convert.ToInt32(setting.PDFDST).ToString("X2").HexToByte();
             TP2.PDFTimeZone = Utils.ParseTimezone(setting.PDFTimeZone);

@@ -85,6 +85,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 foreach (var item in CurrentSensorList)
                 {
                     var cTempAlarm = new CTempAlarm();
+                    cTempAlarm.AlarmZone = item.AlarmZone;
                     cTempAlarm.AlarmType = new byte[] {
                             Convert.ToByte(Convert.ToInt32($"{1}{(Utils.GetIndexByAlarmZone(item.AlarmZone) > 2 ? "0" : "1")}00000{Utils.ConvertAlarmType(item.AlarmType)}", 2))
                         };
@@ -93,6 +94,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     TemAlarmsList.Add(cTempAlarm);
                 }
             }
+            page2.TempAlarms = TemAlarmsList;
             page2.Unit = Utils.HexToByte(setting.Unit.Value.ToString("x2"));
             page2.ProfileID = Encoding.ASCII.GetBytes(setting.ProfileID);
             page2.PDFDST = Utils.HexToByte(Convert.ToInt32(setting.PDFDST).ToString("X2"));

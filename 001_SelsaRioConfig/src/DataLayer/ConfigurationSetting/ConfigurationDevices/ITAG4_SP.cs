@@ -76,6 +76,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     TemAlarmsList.Add(cTempAlarm);
                 }
             }
+            page2.TempAlarms = TemAlarmsList;
             page2.Unit = Utils.HexToByte(setting.Unit.Value.ToString("x2"));
             page2.PDFDST = Utils.HexToByte(Convert.ToInt32(setting.PDFDST).ToString("X2"));
             page2.PDFTimeZone = Utils.ParseTimezone(setting.PDFTimeZone);

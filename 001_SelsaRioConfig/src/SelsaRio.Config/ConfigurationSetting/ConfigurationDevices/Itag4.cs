@@ -84,6 +84,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             }
 
+            page.TempAlarms = TempAlarms;
             page.Unit = Utils.HexToByte(((int)setting.Unit).ToString("x2"));
             page.ProfileID = Encoding.ASCII.GetBytes(setting.ProfileID);
             page.PDFDST = Utils.HexToByte(Convert.ToInt32(setting.PDFDST).ToString("X2"));

@@ -37,6 +37,8 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             TempodPage2 model = new TempodPage2();
             model.LoggingInterval = Utils.HexToByte(setting.LoggingInterval.Value.ToString("x4"));
             model.LoggingCycle = Utils.HexToByte(setting.LoggingCycle.Value.ToString("x4"));
+            model.StartMode = setting.StartMode;
+            model.TempCondOperator = setting.TempCondOperator;
             if (setting.StartMode == 1)
             {
                 model.StartDelay = Utils.HexToByte(setting.StartDelay.Value.ToString("X4"));
@@ -88,6 +90,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 foreach (var item in setting.Sensors.OrderBy(e => e.AlarmZone))
                 {
                     CTempAlarm alarm = new CTempAlarm();
+                    alarm.AlarmZone = item.AlarmZone;
                     alarm.AlarmType = new Byte[] { Convert.ToByte(Convert.ToInt32($"{1}{(Utils.GetIndexByAlarmZone(item.AlarmZone) > 2 ? "0" : "1")}00000{Utils.ConvertAlarmType(item.AlarmType)}", 2)) };
                     alarm.AlarmLimit = Utils.HexToByte(Utils.TempValueToHex(item.AlarmLimit.ToString()));
                     alarm.AlarmDelay = Utils.HexToByte(item.AlarmDelay.Value.ToString("x6"));
@@ -96,6 +99,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             }
 
+            model.TempAlarms = LimitTemp;
             model.Unit = Utils.HexToByte(setting.Unit.Value.ToString("x2"));
             model.PDFDST = Utils.HexToByte(Convert.ToInt32(setting.PDFDST).ToString("X2"));
             model.PDFTimeZone = Utils.ParseTimezone(setting.PDFTimeZone);

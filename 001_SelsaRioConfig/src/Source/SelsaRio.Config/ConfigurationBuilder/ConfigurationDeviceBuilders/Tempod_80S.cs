@@ -42,6 +42,8 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             TempodPage2 PageObj = new TempodPage2();
             PageObj.LoggingInterval = Utils.HexToByte(setting.LoggingInterval.Value.ToString("x4"));
             PageObj.LoggingCycle = Utils.HexToByte(setting.LoggingCycle.Value.ToString("x4"));
+            PageObj.StartMode = setting.StartMode;
+            PageObj.TempCondOperator = setting.TempCondOperator;
             switch (setting.StartMode)
             {
                 case 1:
@@ -90,13 +92,14 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 foreach (var item in setting.Sensors.OrderBy(e => e.AlarmZone))
                 {
                     var ctempAlarm = new CTempAlarm();
+                    ctempAlarm.AlarmZone = item.AlarmZone;
                     ctempAlarm.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32($"{"1"}{ (Utils.GetIndexByAlarmZone(item.AlarmZone) > 2 ? "0" : "1")}{"00000"}{Utils.ConvertAlarmType(item.AlarmType)}", 2)) };
                     ctempAlarm.AlarmLimit = Utils.HexToByte(Utils.TempValueToHex(item.AlarmLimit.ToString()));
                     ctempAlarm.AlarmDelay = Utils.HexToByte(item.AlarmDelay.Value.ToString("x6"));
                     ctempAlarms.Add(ctempAlarm);
                 }
             }
-            PageObj.CtempAlarms = ctempAlarms;
+            PageObj.TempAlarms = ctempAlarms;
             PageObj.Unit = Utils.HexToByte(setting.Unit.Value.ToString("x2"));
             PageObj.PDFDST = Utils.HexToByte(Convert.ToInt32(setting.PDFDST).ToString("X2"));
             PageObj.PDFTimeZone = Utils.ParseTimezone(setting.PDFTimeZone);
