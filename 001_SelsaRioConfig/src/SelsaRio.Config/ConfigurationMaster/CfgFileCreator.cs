@@ -14,6 +14,27 @@ namespace SelsaRio.Config.ConfigurationMaster
         public abstract byte[] FireWare { get; set; }
 
         /// <summary>
+        /// The device for the model's DeviceCode (such as "0217" for Tempod_100X), with DeviceModel and FireWare from the model
+        /// </summary>
+        /// <param name="setting">the model</param>
+        /// <param name="verifyPwd">the password the Tempod devices verify</param>
+        public static CfgFileCreator Create(ConfigurationInfo setting, string verifyPwd = null)
+        {
+            string name = ((DeviceField.DeviceCode)int.Parse(setting.DeviceCode)).ToString();
+            Type type = typeof(CfgFileCreator).Assembly.GetType(typeof(CfgFileCreator).Namespace + ".ConfigurationDevices." + name);
+            if (type == null)
+            {
+                throw new NotSupportedException("No device for code " + setting.DeviceCode);
+            }
+            CfgFileCreator device = type.GetConstructor(new[] { typeof(string) }) != null
+                ? (CfgFileCreator)Activator.CreateInstance(type, verifyPwd)
+                : (CfgFileCreator)Activator.CreateInstance(type);
+            device.DeviceModel = setting.DeviceCode.HexToByte();
+            device.FireWare = setting.MinFw.DecimalToHex().HexToByte();
+            return device;
+        }
+
+        /// <summary>
         /// Password block from (0,2)
         /// </summary>
         public virtual void ConfingPwd(ref byte[] datas, ConfigurationInfo setting)
