@@ -1,5 +1,4 @@
 using DevExpress.Pdf;
-using DevExpress.Pdf.Native.DocumentSigning;
 using Newtonsoft.Json;
 using Org.BouncyCastle.Asn1.Sec;
 using Org.BouncyCastle.Crypto.Parameters;
@@ -16,7 +15,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using SelsaRio.Config;
 using SelsaRio.DataParser.Common;
-using SelsaRio.DataParser.Common.EnumType;
+using static SelsaRio.DataParser.Common.EnumType;
+using RunStatus = SelsaRio.Config.Common.RunStatus;
+using TempUnit = SelsaRio.Config.Common.TempUnit;
 using SelsaRio.DataParser.Json;
 
 namespace SelsaRio.DataParser
@@ -422,6 +423,7 @@ namespace SelsaRio.DataParser
             {
                 DataMaster jsonModel = JsonConvert.DeserializeObject<DataMaster>(jsonStr);
                 result.DataInfo = jsonModel;
+                result.Status = true;
             }
             catch (Exception e)
             {
@@ -450,7 +452,7 @@ namespace SelsaRio.DataParser
             #endregion
             //验证
             #region 验证数据
-            if (runState.Value == (int)RunState.Pending || runState.Value == (int)RunState.Tripping || runState.Value == (int)RunState.Delay)
+            if (runState == (int)RunStatus.Configured || runState == (int)RunStatus.Recording || runState == (int)RunStatus.Standby)
             {
                 status = false;
                 errorCode = 204;
@@ -518,7 +520,7 @@ namespace SelsaRio.DataParser
                                         return null;
                                     }
                                     sensorName = "T";
-                                    unit = s.Unit == "C" ? (int)Unit.摄氏 : (int)Unit.华氏;
+                                    unit = s.Unit == "C" ? (int)TempUnit.C : (int)TempUnit.F;
                                 }
                                 if (s.SensorNo.ToUpper() == "S1")
                                 {
@@ -562,7 +564,7 @@ namespace SelsaRio.DataParser
                                 {
                                     Max = s.Max,
                                     AlarmMode = s.AlarmMode.Value,
-                                    DataBloc = points.PointKeyValueToHex(),
+                                    DataBloc = DordaRelHelper.PointKeyValueToHex(points),
                                     MaxTime = Utils.ObjectToDateTime(s.MaxTime),
                                     MinTime = Utils.ObjectToDateTime(s.MinTime),
                                     Avg = s.Avg,
@@ -724,7 +726,7 @@ namespace SelsaRio.DataParser
                                                                 newEv.Time = Utils.ObjectToDateTime(ev.Time);
                                                             }
 
-                                                            newEv.EventType = (int)SourceType.Device;
+                                                            newEv.EventType = (int)EnventType.Device;
 
                                                             model.DataEvents.Add(newEv);
                                                         }
@@ -739,7 +741,7 @@ namespace SelsaRio.DataParser
                                                                 Code = nn++,
                                                                 Loc = ev.Loc,
                                                                 Time = Utils.ObjectToDateTime(ev.Time),
-                                                                EventType = (int)SourceType.Mark,
+                                                                EventType = (int)EnventType.Mark,
                                                             });
                                                         }
                                                     }

@@ -4,7 +4,7 @@ using SelsaRio.Config;
 
 namespace SelsaRio.DataParser
 {
-    public class DataSensorAlarm : ConfigurationMaster.SensorAlarm
+    public class DataSensorAlarm : SelsaRio.Config.ConfigurationMaster.SensorAlarm
     {
         public Int32? ViolationEvents { get; set; }
         public Int64? ViolationDuration { get; set; }

@@ -36,7 +36,7 @@ namespace SelsaRio.DataParser.Json
             {
                 if (!string.IsNullOrEmpty(alarmDelay))
                 {
-                    return ConvertToSeconds(alarmDelay).ToString();
+                    return alarmDelay.ConvertToSeconds().ToString();
                 }
                 else { return alarmDelay; }
             }
@@ -53,7 +53,7 @@ namespace SelsaRio.DataParser.Json
             {
                 if (!string.IsNullOrEmpty(violationDuration))
                 {
-                    return ConvertToSeconds(violationDuration).ToString();
+                    return violationDuration.ConvertToSeconds().ToString();
                 }
                 else
                 {

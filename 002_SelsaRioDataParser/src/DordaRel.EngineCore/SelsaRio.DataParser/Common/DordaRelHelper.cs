@@ -10,12 +10,12 @@ namespace SelsaRio.DataParser.Common
 {
     public class DordaRelHelper
     {
-        public static string HexToTempValue(string str2ByteHex)
+        public static string HexToTempValue(string str2ByteHex, int jcount = 200)
         {
             try
             {
                 double temp = Extend.IntPause(str2ByteHex.Substring(0, 3), NumberStyles.HexNumber) + 0.1 * Extend.IntPause(str2ByteHex.Substring(3, 1), NumberStyles.HexNumber);
-                string returntemp = (temp - 200).ToString("0.0");
+                string returntemp = (temp - jcount).ToString("0.0");
                 return returntemp;
             }
             catch
@@ -101,15 +101,15 @@ namespace SelsaRio.DataParser.Common
                     for (int i = ch1datapoints; i < meory; i++)
                     {
                         PointKeyValue p = new PointKeyValue();
-                        p.PointValue = System.Convert.ToDouble(Utils.HexToTempValue(bloc.Substring(i * 4, 4), jcount));
+                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), jcount));
                         p.PointTime = firstPointTime;
                         if (i == 0)
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime("0").ToString();
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime("0").ToString();
                         }
                         else
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
                         }
                         list.Add(p);
                         firstPointTime = firstPointTime.AddSeconds(Convert.ToInt32(logint));
@@ -118,15 +118,15 @@ namespace SelsaRio.DataParser.Common
                     for (int i = 0; i < ch1datapoints; i++)
                     {
                         PointKeyValue p = new PointKeyValue();
-                        p.PointValue = System.Convert.ToDouble(Utils.HexToTempValue(bloc.Substring(i * 4, 4), jcount));
+                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), jcount));
                         p.PointTime = firstPointTime;
-                        if (i == 0)
+                        if (list.Count == 0)
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime("0").ToString();
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime("0").ToString();
                         }
                         else
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
                         }
                         list.Add(p);
                         firstPointTime = firstPointTime.AddSeconds(Convert.ToInt32(logint));
@@ -137,15 +137,15 @@ namespace SelsaRio.DataParser.Common
                     for (int i = 0; i < ch1datapoints; i++)
                     {
                         PointKeyValue p = new PointKeyValue();
-                        p.PointValue = System.Convert.ToDouble(Utils.HexToTempValue(bloc.Substring(i * 4, 4), jcount));
+                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), jcount));
                         p.PointTime = firstPointTime;
                         if (i == 0)
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime("0").ToString();
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime("0").ToString();
                         }
                         else
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
                         }
                         list.Add(p);
                         firstPointTime = firstPointTime.AddSeconds(Convert.ToInt32(logint));
@@ -186,16 +186,16 @@ namespace SelsaRio.DataParser.Common
                     for (int i = ch1datapoints; i < meory; i++)
                     {
                         DataPointBase p = new DataPointBase();
-                        p.PointValueS1 = System.Convert.ToDouble(Utils.HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
-                        p.PointValueS2 = System.Convert.ToDouble(Utils.HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                        p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
+                        p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
                         p.PointTime = firstPointTime;
                         if (i == 0)
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime("0").ToString();
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime("0").ToString();
                         }
                         else
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
                         }
                         list.Add(p);
                         firstPointTime = firstPointTime.AddSeconds(Convert.ToInt32(logint));
@@ -204,16 +204,16 @@ namespace SelsaRio.DataParser.Common
                     for (int i = 0; i < ch1datapoints; i++)
                     {
                         DataPointBase p = new DataPointBase();
-                        p.PointValueS1 = System.Convert.ToDouble(Utils.HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
-                        p.PointValueS2 = System.Convert.ToDouble(Utils.HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                        p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
+                        p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
                         p.PointTime = firstPointTime;
-                        if (i == 0)
+                        if (list.Count == 0)
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime("0").ToString();
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime("0").ToString();
                         }
                         else
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
                         }
                         list.Add(p);
                         firstPointTime = firstPointTime.AddSeconds(Convert.ToInt32(logint));
@@ -228,22 +228,22 @@ namespace SelsaRio.DataParser.Common
 
                         if (blocS1 != null)
                         {
-                            p.PointValueS1 = System.Convert.ToDouble(Utils.HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
+                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
                         }
                
                         if (blocS2 != null)
                         {
-                            p.PointValueS2 = System.Convert.ToDouble(Utils.HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
                         }
 
                         p.PointTime = firstPointTime;
                         if (i == 0)
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime("0").ToString();
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime("0").ToString();
                         }
                         else
                         {
-                            p.ElaspsedTime = Utils.ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
+                            p.ElaspsedTime = ConvertSencondToFormmatedTime((list.Count() * Convert.ToInt32(logint)).ToString());
                         }
                         p.Index = i + 1;
                         list.Add(p);
@@ -283,7 +283,7 @@ namespace SelsaRio.DataParser.Common
                 for (int i = ch2datapoints; i < meory; i++)
                 {
                     PointKeyValue p = new PointKeyValue();
-                    p.PointValue = System.Convert.ToDouble(Utils.HexToRHValue(bloc.Substring(i * 4, 4)));
+                    p.PointValue = System.Convert.ToDouble(HexToRHValue(bloc.Substring(i * 4, 4)));
                     p.PointTime = firstPointTime;
 
                     list.Add(p);
@@ -293,7 +293,7 @@ namespace SelsaRio.DataParser.Common
                 for (int i = 0; i< ch2datapoints; i++)
                 {
                     PointKeyValue p = new PointKeyValue();
-                    p.PointValue = System.Convert.ToDouble(Utils.HexToRHValue(bloc.Substring(i * 4, 4)));
+                    p.PointValue = System.Convert.ToDouble(HexToRHValue(bloc.Substring(i * 4, 4)));
                     p.PointTime = firstPointTime;
 
                     list.Add(p);
@@ -305,7 +305,7 @@ namespace SelsaRio.DataParser.Common
                 for (int i = 0; i < ch2datapoints; i++)
                 {
                     PointKeyValue p = new PointKeyValue();
-                    p.PointValue = System.Convert.ToDouble(Utils.HexToRHValue(bloc.Substring(i * 4, 4)));
+                    p.PointValue = System.Convert.ToDouble(HexToRHValue(bloc.Substring(i * 4, 4)));
                     p.PointTime = firstPointTime;
 
                     list.Add(p);

@@ -33,4 +33,25 @@ internal static class EnumType
         /// </summary>
         Mark = 2
     }
+
+    /// <summary>
+    /// 裝置事件代碼
+    /// </summary>
+    public enum EventCode
+    {
+        Start = 1,
+
+        Stop = 2
+    }
+
+    /// <summary>
+    /// 警戒區
+    /// </summary>
+    public enum Zone
+    {
+        H1,
+        H2,
+        L1,
+        L2
+    }
 }
