@@ -93,12 +93,15 @@ namespace SelsaRio.Tests
         }
 
         [Fact]
-        public void Tempod100X_WritesAccessKeyRepeatStartAndChineseNote()
+        public void Tempod100X_WritesAccessKeyRepeatStartTempStartAndChineseNote()
         {
             ConfigurationInfo model = Model("0217", 1, Alarm("H1", 8m, 0, 600));
             model.EnableAccessKeySetup = true;
             model.EnableAccessKey = false;
             model.EnableRepeatStart = true;
+            model.StartMode = 3;
+            model.TempCondOperator = 1;
+            model.TempCondHi = 30;
             model.PDFLanguage = 1;
             model.TripNote = "温度记录";
 
@@ -109,6 +112,8 @@ namespace SelsaRio.Tests
             byte[] page2 = Page(file, 2, 2, "0217", 12);
             Assert.Equal("01" + "3838383800000000" + "0000000000000000", Hex(page1, 0, 2, 17));
             Assert.Equal("08" + "CEC2B6C8BCC7C2BC", Hex(page3, 1, 0, 9));
+            Assert.Equal("81FF", Hex(page2, 0, 4, 2));
+            Assert.Equal("1AE0FFFF", Hex(page2, 1, 0, 4));
             Assert.Equal("0100", Hex(page2, 0, 14, 2));
             Assert.Equal("FFFFFF", Hex(page2, 8, 10, 3));
             Assert.Equal("01" + "02" + "01" + "FF", Hex(page2, 10, 3, 4));
