@@ -53,7 +53,8 @@ void GetSystemInfo(SYSTEM_INFO *lpSystemInfo)
 {
     uint32_t pageSize = (uint32_t)sysconf(_SC_PAGESIZE);
     lpSystemInfo->dwPageSize = pageSize;
-    lpSystemInfo->dwAllocationGranularity = pageSize;
+    /* Windows answers 65536, a multiple of the page size here, so view offsets stay valid for mmap */
+    lpSystemInfo->dwAllocationGranularity = 65536;
     lpSystemInfo->dwNumberOfProcessors = (uint32_t)sysconf(_SC_NPROCESSORS_ONLN);
 }
 

@@ -12,12 +12,13 @@ namespace SelsaRio.Tests
         [Fact]
         public void GetFileContent_ReadsTheTextThroughAMap()
         {
-            string text = string.Concat(Enumerable.Range(0, 200).Select(i => $"{i:D3} 温度 25.5 °C — ok\n"));
+            // '温' spans bytes 4,095,999 to 4,096,001, past a view's end were views 1000 pages long
+            string text = new string('0', 4095999) + string.Concat(Enumerable.Range(0, 200).Select(i => $"温度 {i:D3} 25.5 °C — ok\n"));
             string path = Path.GetTempFileName();
             File.WriteAllText(path, text, new UTF8Encoding(false));
             try
             {
-                Assert.True(new FileInfo(path).Length > 4096);
+                Assert.True(new FileInfo(path).Length > 4096000);
                 Assert.Equal(text, FileMap.GetFileContent(path).ToString());
             }
             finally
