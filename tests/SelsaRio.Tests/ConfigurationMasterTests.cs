@@ -120,9 +120,10 @@ namespace SelsaRio.Tests
         }
 
         [Fact]
-        public void Tempod1000_WritesEightZoneBytesAndUploadTarget()
+        public void Tempod1000_WritesEightZonesLoggingModeAndUploadTarget()
         {
-            ConfigurationInfo model = Model("0501", 2);
+            ConfigurationInfo model = Model("0501", 2, Alarm("H4", 0m, 0, 0), Alarm("H1", 12.5m, 0, 600), Alarm("L1", 1.5m, 1, 900), Alarm("L2", -3m, 0, 70000));
+            model.LoggingMode = 2;
             model.PDFShowDaily = true;
             model.PDFShowEvents = false;
             model.UploadTarget = "https://upload.example/t";
@@ -132,10 +133,22 @@ namespace SelsaRio.Tests
 
             byte[] page2 = Page(file, 2, 2, "0501", 12);
             byte[] page5 = Page(file, 3, 5, "0501", 12);
-            Assert.Equal("02" + "0000000000000000" + "FF", Hex(page2, 2, 0, 10));
+            Assert.Equal("02", Hex(page2, 0, 13, 1));
+            Assert.Equal("02" + "40" + "0000" + "C0" + "81" + "80" + "0000" + "FF", Hex(page2, 2, 0, 10));
+            Assert.Equal("19C5" + "1915" + "18D0" + "FF", Hex(page2, 3, 6, 7));
+            Assert.Equal("000258" + "000384" + "01", Hex(page2, 4, 9, 7));
+            Assert.Equal("1170FF", Hex(page2, 5, 0, 3));
             Assert.Equal("02" + "01" + "01" + "00", Hex(page2, 10, 4, 4));
             Assert.Equal("0102", Hex(page2, 10, 14, 2));
             Assert.Equal("68747470733A2F2F75706C6F61642E6578616D706C652F74FF", Hex(page5, 0, 0, 25));
+
+            // alarm mode 1 places H1 and L1 only, one zone before their mode-2 places
+            model.Sensors[0].AlarmMode = 1;
+            page2 = Page(Write(model, "8888"), 2, 2, "0501", 12);
+            Assert.Equal("01" + "0000" + "C0" + "81" + "000000" + "00" + "FF", Hex(page2, 2, 0, 10));
+            Assert.Equal("19C5" + "1915" + "FF", Hex(page2, 3, 4, 5));
+            Assert.Equal("000258" + "000384" + "FF", Hex(page2, 4, 6, 7));
+            Assert.Equal("FFFF", Hex(page2, 4, 15, 2));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SelsaRio.Config.Common;
@@ -99,6 +100,31 @@ namespace SelsaRio.Config.ConfigurationMaster
         {
         }
 
+        /// <summary>
+        /// Logging mode at (0,13), for the devices whose firmware reads one
+        /// </summary>
+        public virtual void LoggingModeSet(ref byte[] datas, ConfigurationInfo setting)
+        {
+        }
+
+        /// <summary>
+        /// Alarm zones H3 H2 H1 L1 L2 of rows 2 to 4, limits + 200
+        /// </summary>
+        public virtual void AlarmSet(ref byte[] datas, List<SensorAlarm> alarms, int alarmMode)
+        {
+            foreach (SensorAlarm alarm in alarms)
+            {
+                // alarm mode 1 places H1 and L1 only, at the places mode 2 gives them
+                int index = Utils.GetIndexByAlarmZone(alarm.AlarmZone);
+                if (alarmMode == 2 || (alarmMode == 1 && (index == 2 || index == 3)))
+                {
+                    datas.Insert(2, index + 1, Convert.ToByte($"{(alarm.IsEnabled ? 1 : 0)}{(index > 2 ? 0 : 1)}00000{alarm.AlarmType}", 2));
+                    datas.Insert(3, index * 2, Utils.HexToByte(Utils.TempValueToHex(alarm.AlarmLimit.ToString())));
+                    datas.Insert(4, index * 3, Utils.HexToByte(alarm.AlarmDelay.ToString("x6")));
+                }
+            }
+        }
+
         public void BuildPage1(ConfigurationInfo setting, out byte[] Page1)
         {
             byte[] datas = NewDatas();
@@ -139,6 +165,7 @@ namespace SelsaRio.Config.ConfigurationMaster
                     }
                     break;
             }
+            LoggingModeSet(ref datas, setting);
             EnableRepeatStart(ref datas, setting);
             if (setting.DisableStopButton != null)
             {
@@ -151,17 +178,7 @@ namespace SelsaRio.Config.ConfigurationMaster
             datas.Insert(2, 0, (byte)alarmMode);
             if (sensor != null && sensor.SensorAlarms != null)
             {
-                foreach (SensorAlarm alarm in sensor.SensorAlarms)
-                {
-                    // alarm mode 1 places H1 and L1 only, at the places mode 2 gives them
-                    int index = Utils.GetIndexByAlarmZone(alarm.AlarmZone);
-                    if (alarmMode == 2 || (alarmMode == 1 && (index == 2 || index == 3)))
-                    {
-                        datas.Insert(2, index + 1, Convert.ToByte($"{(alarm.IsEnabled ? 1 : 0)}{(index > 2 ? 0 : 1)}00000{alarm.AlarmType}", 2));
-                        datas.Insert(3, index * 2, Utils.HexToByte(Utils.TempValueToHex(alarm.AlarmLimit.ToString())));
-                        datas.Insert(4, index * 3, Utils.HexToByte(alarm.AlarmDelay.ToString("x6")));
-                    }
-                }
+                AlarmSet(ref datas, sensor.SensorAlarms, alarmMode);
             }
 
             datas.Insert(8, 0, Utils.HexToByte(Utils.DateTimeToHex(new DateTime(2014, 12, 31))));

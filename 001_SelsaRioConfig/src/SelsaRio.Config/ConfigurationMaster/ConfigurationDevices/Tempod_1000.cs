@@ -4,7 +4,7 @@ using SelsaRio.Config.Common;
 
 namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 {
-    class Tempod_1000 : CfgFileCreator
+    class Tempod_1000 : TempodSiteCfgFileCreator
     {
         private string _VerifyPwd = null;
 

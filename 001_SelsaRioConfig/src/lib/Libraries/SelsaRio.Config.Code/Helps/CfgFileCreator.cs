@@ -7,7 +7,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
     /// <summary>
     /// Tempod_1000X
     /// </summary>
-    class Tempod_1000X : CfgFileCreator
+    class Tempod_1000X : TempodSiteCfgFileCreator
     {
         private string _VerifyPwd;
         public Tempod_1000X(string verifyPwd)
