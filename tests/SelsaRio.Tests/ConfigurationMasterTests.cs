@@ -78,7 +78,7 @@ namespace SelsaRio.Tests
         public void Itag4Sp_WritesShipmentInfoOnPage5WithoutProfileId()
         {
             ConfigurationInfo model = Model("0108", 1, Alarm("H1", 8m, 0, 600), Alarm("H2", 10m, 0, 600), Alarm("L1", 2m, 0, 60));
-            model.ShipmentInfo = new Dictionary<string, string> { { "From", "Taipei" }, { "To", "Lyon" } };
+            model.ShipmentInfo = new Dictionary<string, string> { { "From", "Taipei" }, { "To", "Lyon" }, { "DestinationCountry", "Lyon Saint-Exupery Airport" } };
 
             byte[] file = Write(model);
 
@@ -89,7 +89,9 @@ namespace SelsaRio.Tests
             Assert.Equal("FFFFFF", Hex(page2, 8, 10, 3));
             Assert.Equal("46726F6D" + new string('0', 24) + "546169706569" + new string('0', 36), Hex(page5, 0, 0, 40));
             Assert.Equal("546F" + new string('0', 28) + "4C796F6E" + new string('0', 40), Hex(page5, 2, 8, 40));
-            Assert.Equal("FF", Hex(page5, 5, 0, 1));
+            // a key keeps to its 16 bytes and a value to its 24
+            Assert.Equal(Convert.ToHexString(System.Text.Encoding.ASCII.GetBytes("DestinationCount" + "Lyon Saint-Exupery Airpo")), Hex(page5, 5, 0, 40));
+            Assert.Equal("FF", Hex(page5, 7, 8, 1));
         }
 
         [Fact]
@@ -187,8 +189,12 @@ namespace SelsaRio.Tests
             Assert.Equal(">", Alarm("h2", 10m, 0, 60).Operator);
             Assert.Equal("<", Alarm("L1", 2m, 0, 60).Operator);
             Assert.Null(Alarm("X", 2m, 0, 60).Operator);
-            Assert.Equal(1, Alarm("L1", 2m, 0, 60).CompareTo(Alarm("L1", 2m, 0, 60)));
-            Assert.Equal(0, Alarm("L1", 2m, 0, 60).CompareTo(Alarm("L1", 2m, 0, 120)));
+            Assert.Equal(0, Alarm("L1", 2m, 0, 60).CompareTo(Alarm("L1", 2m, 0, 60)));
+            Assert.True(Alarm("L1", 2m, 0, 60).CompareTo(Alarm("L1", 2m, 0, 120)) < 0);
+            Assert.True(Alarm("L1", 2m, 0, 120).CompareTo(Alarm("L1", 2m, 0, 60)) > 0);
+            List<SensorAlarm> alarms = new List<SensorAlarm> { Alarm("L1", 2m, 0, 60), Alarm("H2", 10m, 0, 60), Alarm("H1", 8m, 0, 60) };
+            alarms.Sort();
+            Assert.Equal(new[] { "H1", "H2", "L1" }, alarms.ConvertAll(a => a.AlarmZone));
         }
     }
 }

@@ -33,6 +33,7 @@ namespace SelsaRio.Tests
             Assert.DoesNotContain("Tempod SP", DeviceSettingHelper.ProgramableDeviceSettings["Tempod"].Keys);
             Assert.Contains("Tempod 90S", DeviceSettingHelper.ProgramableDeviceSettings["Tempod"].Keys);
             Assert.Equal("0104", DeviceSettingHelper.GetDeviceCodeByName("ITAG3 + "));
+            Assert.Equal("0202", DeviceSettingHelper.GetDeviceCodeByName("Tempod MP"));
         }
 
         [Fact]

@@ -184,11 +184,14 @@ namespace SelsaRio.Config.ConfigurationMaster
                 && this.AlarmLimit.Equals(Sensor.AlarmLimit)
                 && this.AlarmDelay.Equals(Sensor.AlarmDelay))
             {
-                return 1;
+                return 0;
             }
             else
             {
-                return 0;
+                int result = string.Compare(this.AlarmZone, Sensor.AlarmZone, StringComparison.Ordinal);
+                if (result == 0) result = this.AlarmType.CompareTo(Sensor.AlarmType);
+                if (result == 0) result = this.AlarmLimit.CompareTo(Sensor.AlarmLimit);
+                return result != 0 ? result : this.AlarmDelay.CompareTo(Sensor.AlarmDelay);
             }
         }
 

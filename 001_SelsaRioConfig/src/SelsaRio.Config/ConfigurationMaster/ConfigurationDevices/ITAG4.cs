@@ -33,9 +33,9 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
                 {
                     var item = setting.ShipmentInfo.ElementAt(i);
                     Byte[] zeroarray = new byte[16 * 2 + 8];
-                    Byte[] byteKey = System.Text.Encoding.ASCII.GetBytes(item.Key);
+                    Byte[] byteKey = System.Text.Encoding.ASCII.GetBytes(item.Key).Take(16).ToArray();
                     byteKey.CopyTo(zeroarray, 0);
-                    Byte[] bytevalue = System.Text.Encoding.ASCII.GetBytes(item.Value);
+                    Byte[] bytevalue = System.Text.Encoding.ASCII.GetBytes(item.Value).Take(24).ToArray();
                     bytevalue.CopyTo(zeroarray, 16);
                     zeroarray.CopyTo(datas, i * 40);
                 }

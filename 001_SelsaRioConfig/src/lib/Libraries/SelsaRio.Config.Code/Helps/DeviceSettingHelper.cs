@@ -30,7 +30,7 @@ namespace SelsaRio.Config.Common
                     {
                         if (model.Value.Any(x => x.Value.NonProgrammable == false))
                         {
-                            ProgramableDeviceSettings.Add(model.Key, model.Value);
+                            ProgramableDeviceSettings.Add(model.Key, new Dictionary<string, DeviceSetting>(model.Value));
                         }
                         else
                             continue;
@@ -38,7 +38,7 @@ namespace SelsaRio.Config.Common
                         {
                             if (device.Value.NonProgrammable)
                             {
-                                model.Value.Remove(device.Key);
+                                ProgramableDeviceSettings[model.Key].Remove(device.Key);
                             }
                         }
                     }
