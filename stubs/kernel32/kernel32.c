@@ -20,14 +20,14 @@ typedef struct
 {
     uint32_t dwOemId;
     uint32_t dwPageSize;
-    uint32_t lpMinimumApplicationAddress;
-    uint32_t lpMaximumApplicationAddress;
-    uint32_t dwActiveProcessorMask;
+    void *lpMinimumApplicationAddress;
+    void *lpMaximumApplicationAddress;
+    uintptr_t dwActiveProcessorMask;
     uint32_t dwNumberOfProcessors;
     uint32_t dwProcessorType;
     uint32_t dwAllocationGranularity;
-    uint32_t dwProcessorLevel;
-    uint32_t dwProcessorRevision;
+    uint16_t dwProcessorLevel;
+    uint16_t dwProcessorRevision;
 } SYSTEM_INFO;
 
 /* mapped views and their lengths, for UnmapViewOfFile */
@@ -38,6 +38,12 @@ static struct { void *address; size_t length; } views[MAX_VIEWS];
 intptr_t CreateFile(const char *lpFileName, uint32_t dwDesiredAccess, int32_t dwShareMode, void *lpSecurityAttributes,
                     int32_t dwCreationDisposition, uint32_t dwFlagsAndAttributes, void *hTemplateFile)
 {
+    /* Windows refuses write access to a file with the read-only attribute, even to an administrator */
+    struct stat status;
+    if ((dwDesiredAccess & GENERIC_WRITE) && stat(lpFileName, &status) == 0 && (status.st_mode & (S_IWUSR | S_IWGRP | S_IWOTH)) == 0)
+    {
+        return -1;
+    }
     return open(lpFileName, (dwDesiredAccess & GENERIC_WRITE) ? O_RDWR : O_RDONLY);
 }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using SelsaRio.DataParser;
 using SelsaRio.DataParser.Common;
@@ -38,6 +39,12 @@ namespace SelsaRio.Tests
 
             List<DataPointBase> looped = DordaRelHelper.HexTHToDataPointBase(Block, Block, "1", 3, "2026-12-01 09:00:00", 1, "60");
             Assert.Equal(new[] { "-20 0s", "3.2 1m", "25.5 2m" }, looped.Select(p => $"{p.PointValueS2} {p.ElaspsedTime}"));
+
+            // one sensor's block only, the other null or empty
+            List<DataPointBase> loopedS1 = DordaRelHelper.HexTHToDataPointBase(Block, null, "1", 3, "2026-12-01 09:00:00", 1, "60");
+            Assert.Equal(new[] { "-20/", "3.2/", "25.5/" }, loopedS1.Select(p => $"{p.PointValueS1}/{p.PointValueS2}"));
+            List<DataPointBase> plainS1 = DordaRelHelper.HexTHToDataPointBase(Block, "", "0", 3, "2026-12-01 09:00:00", 3, "60");
+            Assert.Equal(new[] { "25.5/", "-20/", "3.2/" }, plainS1.Select(p => $"{p.PointValueS1}/{p.PointValueS2}"));
         }
 
         [Fact]
@@ -46,6 +53,21 @@ namespace SelsaRio.Tests
             IList<PointKeyValue> rh = new DordaRelHelper().HexRHToPointKeyValue("2D053C00", "0", 2, "2026-12-01 09:00:00", 2, "60");
 
             Assert.Equal(new[] { "09:00 45.5", "09:01 60.0" }, rh.Select(p => $"{p.PointTime:HH:mm} {p.PointValue:0.0}"));
+
+            // where the decimal separator is a comma
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Assert.Equal(45.5, new DordaRelHelper().HexRHToPointKeyValue("2D05", "0", 1, "2026-12-01 09:00:00", 1, "60")[0].PointValue);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

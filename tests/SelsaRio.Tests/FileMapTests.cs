@@ -16,6 +16,8 @@ namespace SelsaRio.Tests
             string text = new string('0', 4095999) + string.Concat(Enumerable.Range(0, 200).Select(i => $"温度 {i:D3} 25.5 °C — ok\n"));
             string path = Path.GetTempFileName();
             File.WriteAllText(path, text, new UTF8Encoding(false));
+            // reports are read, never written: a read-only file reads the same
+            File.SetAttributes(path, FileAttributes.ReadOnly);
             try
             {
                 Assert.True(new FileInfo(path).Length > 4096000);
@@ -23,6 +25,7 @@ namespace SelsaRio.Tests
             }
             finally
             {
+                File.SetAttributes(path, FileAttributes.Normal);
                 File.Delete(path);
             }
         }

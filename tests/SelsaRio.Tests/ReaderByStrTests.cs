@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
@@ -28,6 +29,8 @@ namespace SelsaRio.Tests
             Assert.Equal(new DateTime(2026, 12, 1, 9, 20, 0), data.StopTime);
             Assert.Equal("Taipei", data.ShipmentInfo["From"]);
             Assert.Equal("Lyon", data.ShipmentInfo["To"]);
+            data.ShipmentInfoRaw = "Departs:09:30\r\nSealed";
+            Assert.Equal(new Dictionary<string, string> { { "Departs", "09:30" }, { "Sealed", "" } }, data.ShipmentInfo);
 
             DataSensor temp = data.DataSensors[0];
             Assert.Equal(new object[] { "T", 1, 1, 2 }, new object[] { temp.Sensor, temp.SensorNo, temp.SensorUnit, temp.AlarmMode });

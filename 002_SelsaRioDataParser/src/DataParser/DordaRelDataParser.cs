@@ -161,8 +161,8 @@ namespace SelsaRio.DataParser
                 var curveType = SecNamedCurves.GetByName("secp256k1");
                 //创建椭圆曲线对象
                 var ecDomainParameters = new ECDomainParameters(curveType.Curve, curveType.G, curveType.N, curveType.H);
-                //前缀 + 公钥x坐标
-                var pubkey_bytes = ToByteArray("02" + pubKey.Substring(0, pubKey.Length / 2));
+                //前缀 + 公钥x、y坐标
+                var pubkey_bytes = ToByteArray("04" + pubKey);
                 ECPublicKeyParameters Q = new ECPublicKeyParameters("ECDSA", curveType.G.Curve.DecodePoint(pubkey_bytes), ecDomainParameters);
 
                 string strRaw = JsonConvert.SerializeObject(completeJsonModel.TpsRaw);
@@ -674,7 +674,7 @@ namespace SelsaRio.DataParser
                                                 model.ORGID = jsonModel.ORGID;
                                                 model.Battery = jsonModel.StandardBattery;
                                                 model.TripNo = jsonModel.TripNo;
-                                                model.TripNote = jsonModel.TripNote.Replace("\r\n ", "");
+                                                model.TripNote = jsonModel.TripNote?.Replace("\r\n ", "");
                                                 model.ProfileID = jsonModel.ProfileID;
                                                 model.LogInterval = Utils.ConvertIntValue(jsonModel.Configs.LogInterval);
                                                 model.LogCycle = Utils.ConvertLong(jsonModel.Configs.LogCycle);

@@ -64,8 +64,8 @@ namespace SelsaRio.DataParser
                     string[] KeyPair = ShipmentInfoRaw.Split("\r\n".ToCharArray()).Where(s => !string.IsNullOrEmpty(s)).ToArray();
                     foreach (var Kv in KeyPair)
                     {
-                        string[] kv = Kv.Split(':');
-                        oRet.Add(kv[0], kv[1]);
+                        string[] kv = Kv.Split(new[] { ':' }, 2);
+                        oRet.Add(kv[0], kv.Length > 1 ? kv[1] : string.Empty);
                     }
                     return oRet;
                 }

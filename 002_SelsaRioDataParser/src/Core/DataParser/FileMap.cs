@@ -13,9 +13,9 @@ namespace SelsaRio.DataParser
         {
             public uint dwOemId;
             public uint dwPageSize;
-            public uint lpMinimumApplicationAddress;
-            public uint lpMaximumApplicationAddress;
-            public uint dwActiveProcessorMask;
+            public IntPtr lpMinimumApplicationAddress;
+            public IntPtr lpMaximumApplicationAddress;
+            public UIntPtr dwActiveProcessorMask;
             public uint dwNumberOfProcessors;
             public uint dwProcessorType;
             public uint dwAllocationGranularity;
@@ -29,6 +29,7 @@ namespace SelsaRio.DataParser
         private const Int32 INVALID_HANDLE_VALUE = -1;
         private const Int32 FILE_ATTRIBUTE_NORMAL = 0x80;
         private const UInt32 FILE_FLAG_SEQUENTIAL_SCAN = 0x8000000;
+        private const UInt32 PAGE_READONLY = (UInt32)0x02;
         private const UInt32 PAGE_READWRITE = (UInt32)0x04;
         private const Int32 FILE_MAP_COPY = 0x0001;
         private const Int32 FILE_MAP_WRITE = 0x0002;
@@ -61,10 +62,10 @@ namespace SelsaRio.DataParser
         {
             StringBuilder OutPut = new StringBuilder();
             
-            IntPtr hFile = CreateFile(path, GENERIC_READ | GENERIC_WRITE,FileShare.ReadWrite, IntPtr.Zero , FileMode.Open, FILE_ATTRIBUTE_NORMAL | FILE_FLAG_SEQUENTIAL_SCAN, IntPtr.Zero);
+            IntPtr hFile = CreateFile(path, GENERIC_READ,FileShare.ReadWrite, IntPtr.Zero , FileMode.Open, FILE_ATTRIBUTE_NORMAL | FILE_FLAG_SEQUENTIAL_SCAN, IntPtr.Zero);
             if (INVALID_HANDLE_VALUE != (Int32)hFile)
             {
-                IntPtr hMap = FileMap.CreateFileMapping(hFile, IntPtr.Zero, PAGE_READWRITE, 0, 0, "~MappingTemp");
+                IntPtr hMap = FileMap.CreateFileMapping(hFile, IntPtr.Zero, PAGE_READONLY, 0, 0, null);
                 if (hMap != IntPtr.Zero)
                 {
                     SYSTEM_INFO SysInfo = new SYSTEM_INFO();
@@ -86,20 +87,24 @@ namespace SelsaRio.DataParser
                     if (fileSize < 1000 * allocationGranularity)
                         count = fileSize;
 
+                    Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
                     while (fileSize != 0)
                     {
                         if (fileSize < count)
                             count = fileSize;
-                        IntPtr view = FileMap.MapViewOfFile(hMap, FILE_MAP_COPY | FILE_MAP_READ | FILE_MAP_WRITE, 0, 0x00000000FFFFFFFF & start, count);
+                        IntPtr view = FileMap.MapViewOfFile(hMap, FILE_MAP_READ, 0, 0x00000000FFFFFFFF & start, count);
                         if (view == IntPtr.Zero)
                         {
-                            return OutPut;
+                            CloseHandle(hMap);
+                            return OutPut.Clear();
                         }
                         else
                         {
                             byte[] AccessByte = new byte[count];
                             System.Runtime.InteropServices.Marshal.Copy(view, AccessByte, 0, (int)count);
-                            OutPut.Append(System.Text.Encoding.UTF8.GetString(AccessByte));
+                            char[] AccessChars = new char[decoder.GetCharCount(AccessByte, 0, (int)count)];
+                            decoder.GetChars(AccessByte, 0, (int)count, AccessChars, 0);
+                            OutPut.Append(AccessChars);
                         }
 
                         UnmapViewOfFile(view);
@@ -108,6 +113,10 @@ namespace SelsaRio.DataParser
                     }
 
                     CloseHandle(hMap);
+                }
+                else
+                {
+                    CloseHandle(hFile);
                 }
             }
             return OutPut;

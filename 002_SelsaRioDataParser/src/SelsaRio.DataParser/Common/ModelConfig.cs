@@ -197,6 +197,7 @@ namespace SelsaRio.DataParser.Common
                 case DeviceField.TEMPOD30: result = "Tempod 30"; break;
                     case DeviceField.TEMPOD100X: result = "Tempod 100X"; break;
                     case DeviceField.TEMPOD100XB: result = "Tempod 100XB"; break;
+                case DeviceField.TEMPOD200XB: result = "Tempod 200XB"; break;
                 case DeviceField.TEMPODMP: result = "Tempod MP"; break;
                 case DeviceField.TEMPODMPX: result = "Tempod MP-X"; break;
                 case DeviceField.TEMPODSP: result = "Tempod SP"; break;

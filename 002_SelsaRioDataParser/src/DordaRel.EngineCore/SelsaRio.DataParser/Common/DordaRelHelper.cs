@@ -186,8 +186,14 @@ namespace SelsaRio.DataParser.Common
                     for (int i = ch1datapoints; i < meory; i++)
                     {
                         DataPointBase p = new DataPointBase();
-                        p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
-                        p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                        if (!string.IsNullOrEmpty(blocS1))
+                        {
+                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
+                        }
+                        if (!string.IsNullOrEmpty(blocS2))
+                        {
+                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                        }
                         p.PointTime = firstPointTime;
                         if (i == 0)
                         {
@@ -204,8 +210,14 @@ namespace SelsaRio.DataParser.Common
                     for (int i = 0; i < ch1datapoints; i++)
                     {
                         DataPointBase p = new DataPointBase();
-                        p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
-                        p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                        if (!string.IsNullOrEmpty(blocS1))
+                        {
+                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
+                        }
+                        if (!string.IsNullOrEmpty(blocS2))
+                        {
+                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                        }
                         p.PointTime = firstPointTime;
                         if (list.Count == 0)
                         {
@@ -226,12 +238,12 @@ namespace SelsaRio.DataParser.Common
                     {
                         DataPointBase p = new DataPointBase();
 
-                        if (blocS1 != null)
+                        if (!string.IsNullOrEmpty(blocS1))
                         {
                             p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
                         }
                
-                        if (blocS2 != null)
+                        if (!string.IsNullOrEmpty(blocS2))
                         {
                             p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
                         }
@@ -448,7 +460,7 @@ namespace SelsaRio.DataParser.Common
             try
             {
                 var b1 = Utils.HexToByte(str2ByteHex);
-                string returnrh = b1[0].ToString() + "." + b1[1].ToString();
+                string returnrh = b1[0].ToString() + Utils.CurrentSysDecSpt + b1[1].ToString();
                 return returnrh;
             }
             catch
