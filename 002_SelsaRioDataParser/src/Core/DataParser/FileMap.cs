@@ -73,26 +73,26 @@ namespace SelsaRio.DataParser
                     uint allocationGranularity = SysInfo.dwAllocationGranularity;
 
                     //Get the size of the file
-                    uint fileSize = 0;
+                    ulong fileSize = 0;
                     uint fileSizeHigh=0;
                     fileSize = GetFileSize(hFile, out fileSizeHigh);
-                    fileSize |= fileSizeHigh;
+                    fileSize |= (ulong)fileSizeHigh << 32;
 
                     //Close the file handle (but keep the mapping one open)
                     CloseHandle(hFile);
 
                     //Start file reading
-                    uint start = 0;
+                    ulong start = 0;
                     uint count = 1000 * allocationGranularity;
                     if (fileSize < 1000 * allocationGranularity)
-                        count = fileSize;
+                        count = (uint)fileSize;
 
                     Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
                     while (fileSize != 0)
                     {
                         if (fileSize < count)
-                            count = fileSize;
-                        IntPtr view = FileMap.MapViewOfFile(hMap, FILE_MAP_READ, 0, 0x00000000FFFFFFFF & start, count);
+                            count = (uint)fileSize;
+                        IntPtr view = FileMap.MapViewOfFile(hMap, FILE_MAP_READ, (uint)(start >> 32), (uint)(0x00000000FFFFFFFF & start), count);
                         if (view == IntPtr.Zero)
                         {
                             CloseHandle(hMap);

@@ -64,6 +64,7 @@ namespace SelsaRio.DataParser.Common
                 case DeviceField.ITAG3: memory = 1; break;
                 case DeviceField.ITAG3PRO: memory = 1; break;
                 case DeviceField.ITAG4: memory = 1; break;
+                case DeviceField.ITAG4SP: memory = 1; break;
                 case DeviceField.ITAG4BIO: memory = 1; break;
                 case DeviceField.ITAG4TH: memory = 2; break;
                 case DeviceField.TEMPOD30: memory = 1; break;
