@@ -52,10 +52,10 @@ namespace SelsaRio.DataParser
                 }
 
                 //通过反射获取ownerPasswordHash
-                Type s = encryption.GetType();
+                Type encryptionType = encryption.GetType();
                 string fieldName = "ownerPasswordHash";
 
-                FieldInfo field = s.GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                FieldInfo field = encryptionType.GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
                 //获取实例值
                 byte[] ovalue = (byte[])field.GetValue(encryption);
 
@@ -139,7 +139,7 @@ namespace SelsaRio.DataParser
                 var completeJsonModel = JsonConvert.DeserializeObject<PdfAttachModel>(jsonStr);
 
                 #region 验证公开密钥ver1.5
-                string[] strs = new string[]
+                string[] publicKeys = new string[]
                 {
                     "822D4F63D60B809CA4757496D0BD9BD9231AE8DD3EC08088E983A0CFDA2523CA790A7F45E8499E73E781D2DE44AA10A89621A39D855B9751AE4ADB41CD29C4E2",
                     "1C3EC03575424196C6EA9200565092E517C98B30399652EC16935376BE5B12AE49CFEA86CCE710B79AA4B3DAF681222E42A1D233DE5C3049F8B214EE518A976D",
@@ -148,7 +148,7 @@ namespace SelsaRio.DataParser
                 };
                 //公钥
                 string pubKey = completeJsonModel.ECDSA.PubKey;
-                if(!strs.Contains(pubKey))
+                if(!publicKeys.Contains(pubKey))
                 {
                     result.Status = false;
                     result.ErrorCode = 115;
@@ -733,12 +733,12 @@ namespace SelsaRio.DataParser
                                                     }
                                                     if (jsonModel.Events.Marks != null)
                                                     {
-                                                        int nn = 1;
+                                                        int markCode = 1;
                                                         foreach (var ev in jsonModel.Events.Marks)
                                                         {
                                                             model.DataEvents.Add(new DataEvent()
                                                             {
-                                                                Code = nn++,
+                                                                Code = markCode++,
                                                                 Loc = ev.Loc,
                                                                 Time = Utils.ObjectToDateTime(ev.Time),
                                                                 EventType = (int)EnventType.Mark,

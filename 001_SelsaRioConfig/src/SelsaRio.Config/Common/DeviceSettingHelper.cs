@@ -116,9 +116,9 @@ namespace SelsaRio.Config.Common
             return null;
         }
 
-        public static string ConvertToString(this PDFDateFormat pDFDateFormat)
+        public static string ConvertToString(this PDFDateFormat dateFormat)
         {
-            switch (pDFDateFormat)
+            switch (dateFormat)
             {
                 case PDFDateFormat.DD_MM_YYYY:
                     return "dd/MM/yyyy";

@@ -89,7 +89,7 @@ namespace SelsaRio.Config.ConfigurationMaster
         /// <summary>
         /// The trip note and report title stay ASCII unless a device converts them
         /// </summary>
-        public virtual void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public virtual void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
         }
 

@@ -166,32 +166,32 @@ namespace SelsaRio.Config.ConfigurationMaster
         }
         #endregion
 
-        #region IComparable<Sensor> 成员
+        #region IComparable<SensorAlarm> 成员
 
         /// <summary>
         /// 较CompareTo相对的
         /// </summary>
-        /// <param name="Sensor">
+        /// <param name="other">
         /// 传感器
         /// </param>
         /// <returns>
         /// 整数
         /// </returns>
-        public int CompareTo(SensorAlarm Sensor)
+        public int CompareTo(SensorAlarm other)
         {
-            if (this.AlarmZone.Equals(Sensor.AlarmZone)
-                &&this.AlarmType.Equals(Sensor.AlarmType)
-                && this.AlarmLimit.Equals(Sensor.AlarmLimit)
-                && this.AlarmDelay.Equals(Sensor.AlarmDelay))
+            if (this.AlarmZone.Equals(other.AlarmZone)
+                &&this.AlarmType.Equals(other.AlarmType)
+                && this.AlarmLimit.Equals(other.AlarmLimit)
+                && this.AlarmDelay.Equals(other.AlarmDelay))
             {
                 return 0;
             }
             else
             {
-                int result = string.Compare(this.AlarmZone, Sensor.AlarmZone, StringComparison.Ordinal);
-                if (result == 0) result = this.AlarmType.CompareTo(Sensor.AlarmType);
-                if (result == 0) result = this.AlarmLimit.CompareTo(Sensor.AlarmLimit);
-                return result != 0 ? result : this.AlarmDelay.CompareTo(Sensor.AlarmDelay);
+                int result = string.Compare(this.AlarmZone, other.AlarmZone, StringComparison.Ordinal);
+                if (result == 0) result = this.AlarmType.CompareTo(other.AlarmType);
+                if (result == 0) result = this.AlarmLimit.CompareTo(other.AlarmLimit);
+                return result != 0 ? result : this.AlarmDelay.CompareTo(other.AlarmDelay);
             }
         }
 

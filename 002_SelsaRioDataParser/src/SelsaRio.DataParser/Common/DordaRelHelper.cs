@@ -10,12 +10,12 @@ namespace SelsaRio.DataParser.Common
 {
     public class DordaRelHelper
     {
-        public static string HexToTempValue(string str2ByteHex, int jcount = 200)
+        public static string HexToTempValue(string str2ByteHex, int offset = 200)
         {
             try
             {
                 double temp = Extend.IntPause(str2ByteHex.Substring(0, 3), NumberStyles.HexNumber) + 0.1 * Extend.IntPause(str2ByteHex.Substring(3, 1), NumberStyles.HexNumber);
-                string returntemp = (temp - jcount).ToString("0.0");
+                string returntemp = (temp - offset).ToString("0.0");
                 return returntemp;
             }
             catch
@@ -71,12 +71,12 @@ namespace SelsaRio.DataParser.Common
         /// </summary>
         /// <param name="bloc"></param>
         /// <param name="loop"></param>
-        /// <param name="meory"></param>
+        /// <param name="memory"></param>
         /// <param name="strtm"></param>
         /// <param name="ch1datapoints"></param>
         /// <param name="logint"></param>
         /// <returns></returns>
-        public static IList<PointKeyValue> HexTHToPointKeyValue(string bloc,string loop, int meory,string strtm, int ch1datapoints, string logint,int jcount = 400)
+        public static IList<PointKeyValue> HexTHToPointKeyValue(string bloc,string loop, int memory,string strtm, int ch1datapoints, string logint,int offset = 400)
         {
             if (bloc == null) return null;
 
@@ -87,7 +87,7 @@ namespace SelsaRio.DataParser.Common
                 DateTime firstRunTime;
                 if (Utils.ConvertInt(loop) > 0)
                 {
-                    firstRunTime = Utils.ObjectToDateTime(strtm).Value.AddSeconds((meory * System.Convert.ToInt32(Utils.ConvertInt(loop)) + ch1datapoints - meory) * Convert.ToInt32(logint));
+                    firstRunTime = Utils.ObjectToDateTime(strtm).Value.AddSeconds((memory * System.Convert.ToInt32(Utils.ConvertInt(loop)) + ch1datapoints - memory) * Convert.ToInt32(logint));
                 }
                 else
                 {
@@ -98,10 +98,10 @@ namespace SelsaRio.DataParser.Common
 
                 if (Utils.ConvertInt(loop) > 0)
                 {
-                    for (int i = ch1datapoints; i < meory; i++)
+                    for (int i = ch1datapoints; i < memory; i++)
                     {
                         PointKeyValue p = new PointKeyValue();
-                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), jcount));
+                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), offset));
                         p.PointTime = firstPointTime;
                         if (i == 0)
                         {
@@ -118,7 +118,7 @@ namespace SelsaRio.DataParser.Common
                     for (int i = 0; i < ch1datapoints; i++)
                     {
                         PointKeyValue p = new PointKeyValue();
-                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), jcount));
+                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), offset));
                         p.PointTime = firstPointTime;
                         if (list.Count == 0)
                         {
@@ -137,7 +137,7 @@ namespace SelsaRio.DataParser.Common
                     for (int i = 0; i < ch1datapoints; i++)
                     {
                         PointKeyValue p = new PointKeyValue();
-                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), jcount));
+                        p.PointValue = System.Convert.ToDouble(HexToTempValue(bloc.Substring(i * 4, 4), offset));
                         p.PointTime = firstPointTime;
                         if (i == 0)
                         {
@@ -161,7 +161,7 @@ namespace SelsaRio.DataParser.Common
             return list;
         }
 
-        public static List<DataPointBase> HexTHToDataPointBase(string blocS1,string blocS2, string loop, int meory,string strtm, int ch1datapoints,string logint, int jcount = 400)
+        public static List<DataPointBase> HexTHToDataPointBase(string blocS1,string blocS2, string loop, int memory,string strtm, int ch1datapoints,string logint, int offset = 400)
         {
             if ((blocS1 == null || blocS1 == string.Empty) && (blocS2 == null || blocS2 == string.Empty)) return null;
 
@@ -172,7 +172,7 @@ namespace SelsaRio.DataParser.Common
                 DateTime firstRunTime;
                 if (Utils.ConvertInt(loop) > 0)
                 {
-                    firstRunTime = Utils.ObjectToDateTime(strtm).Value.AddSeconds((meory * System.Convert.ToInt32(Utils.ConvertInt(loop)) + ch1datapoints - meory) * Convert.ToInt32(logint));
+                    firstRunTime = Utils.ObjectToDateTime(strtm).Value.AddSeconds((memory * System.Convert.ToInt32(Utils.ConvertInt(loop)) + ch1datapoints - memory) * Convert.ToInt32(logint));
                 }
                 else
                 {
@@ -183,16 +183,16 @@ namespace SelsaRio.DataParser.Common
 
                 if (Utils.ConvertInt(loop) > 0)
                 {
-                    for (int i = ch1datapoints; i < meory; i++)
+                    for (int i = ch1datapoints; i < memory; i++)
                     {
                         DataPointBase p = new DataPointBase();
                         if (!string.IsNullOrEmpty(blocS1))
                         {
-                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
+                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), offset));
                         }
                         if (!string.IsNullOrEmpty(blocS2))
                         {
-                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), offset));
                         }
                         p.PointTime = firstPointTime;
                         if (i == 0)
@@ -212,11 +212,11 @@ namespace SelsaRio.DataParser.Common
                         DataPointBase p = new DataPointBase();
                         if (!string.IsNullOrEmpty(blocS1))
                         {
-                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
+                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), offset));
                         }
                         if (!string.IsNullOrEmpty(blocS2))
                         {
-                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), offset));
                         }
                         p.PointTime = firstPointTime;
                         if (list.Count == 0)
@@ -240,12 +240,12 @@ namespace SelsaRio.DataParser.Common
 
                         if (!string.IsNullOrEmpty(blocS1))
                         {
-                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), jcount));
+                            p.PointValueS1 = System.Convert.ToDouble(HexToTempValue(blocS1.Substring(i * 4, 4), offset));
                         }
                
                         if (!string.IsNullOrEmpty(blocS2))
                         {
-                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), jcount));
+                            p.PointValueS2 = System.Convert.ToDouble(HexToTempValue(blocS2.Substring(i * 4, 4), offset));
                         }
 
                         p.PointTime = firstPointTime;
@@ -272,7 +272,7 @@ namespace SelsaRio.DataParser.Common
             return list;
         }
 
-        public IList<PointKeyValue> HexRHToPointKeyValue(string bloc, string loop, int meory,string strtm, int ch2datapoints, string logint)
+        public IList<PointKeyValue> HexRHToPointKeyValue(string bloc, string loop, int memory,string strtm, int ch2datapoints, string logint)
         {
             if (bloc == null) return null;
 
@@ -282,7 +282,7 @@ namespace SelsaRio.DataParser.Common
             DateTime firstRunTime;
             if (Utils.ConvertInt(loop) > 0)
             {
-                firstRunTime = Utils.ObjectToDateTime(strtm).Value.AddSeconds((meory * System.Convert.ToInt32(Utils.ConvertInt(loop)) + ch2datapoints - meory) * Convert.ToInt32(logint));
+                firstRunTime = Utils.ObjectToDateTime(strtm).Value.AddSeconds((memory * System.Convert.ToInt32(Utils.ConvertInt(loop)) + ch2datapoints - memory) * Convert.ToInt32(logint));
             }
             else
             {
@@ -292,7 +292,7 @@ namespace SelsaRio.DataParser.Common
 
             if (Utils.ConvertInt(loop) > 0)
             {
-                for (int i = ch2datapoints; i < meory; i++)
+                for (int i = ch2datapoints; i < memory; i++)
                 {
                     PointKeyValue p = new PointKeyValue();
                     p.PointValue = System.Convert.ToDouble(HexToRHValue(bloc.Substring(i * 4, 4)));

@@ -52,30 +52,30 @@ namespace SelsaRio.DataParser.Common
 
         public static int? GetSensorQty(string deviceCode)
         {
-            int memory = 0;
+            int quantity = 0;
             switch (deviceCode)
             {
-                case DeviceField.ALPHAT30: memory = 1; break;
-                case DeviceField.ALPHAT50X: memory = 1; break;
-                case DeviceField.ALPHATD80: memory = 1; break;
-                case DeviceField.ALPHATD80S: memory = 1; break;
-                case DeviceField.ALPHATH30: memory = 2; break;
-                case DeviceField.ALPHATUX: memory = 1; break;
-                case DeviceField.ITAG3: memory = 1; break;
-                case DeviceField.ITAG3PRO: memory = 1; break;
-                case DeviceField.ITAG4: memory = 1; break;
-                case DeviceField.ITAG4SP: memory = 1; break;
-                case DeviceField.ITAG4BIO: memory = 1; break;
-                case DeviceField.ITAG4TH: memory = 2; break;
-                case DeviceField.TEMPOD30: memory = 1; break;
-                case DeviceField.TEMPOD200XB: memory = 1; break;
-                case DeviceField.TEMPOD100XB: memory = 1; break;
-                case DeviceField.TEMPOD50X: memory = 1; break;
-                case DeviceField.TEMPODMP: memory = 1; break;
-                case DeviceField.TEMPODMPX: memory = 1; break;
-                case DeviceField.TEMPODSP: memory = 1; break;
+                case DeviceField.ALPHAT30: quantity = 1; break;
+                case DeviceField.ALPHAT50X: quantity = 1; break;
+                case DeviceField.ALPHATD80: quantity = 1; break;
+                case DeviceField.ALPHATD80S: quantity = 1; break;
+                case DeviceField.ALPHATH30: quantity = 2; break;
+                case DeviceField.ALPHATUX: quantity = 1; break;
+                case DeviceField.ITAG3: quantity = 1; break;
+                case DeviceField.ITAG3PRO: quantity = 1; break;
+                case DeviceField.ITAG4: quantity = 1; break;
+                case DeviceField.ITAG4SP: quantity = 1; break;
+                case DeviceField.ITAG4BIO: quantity = 1; break;
+                case DeviceField.ITAG4TH: quantity = 2; break;
+                case DeviceField.TEMPOD30: quantity = 1; break;
+                case DeviceField.TEMPOD200XB: quantity = 1; break;
+                case DeviceField.TEMPOD100XB: quantity = 1; break;
+                case DeviceField.TEMPOD50X: quantity = 1; break;
+                case DeviceField.TEMPODMP: quantity = 1; break;
+                case DeviceField.TEMPODMPX: quantity = 1; break;
+                case DeviceField.TEMPODSP: quantity = 1; break;
             }
-            return memory;
+            return quantity;
         }
 
         /// <summary>
@@ -97,64 +97,64 @@ namespace SelsaRio.DataParser.Common
             return result;
         }
 
-        public static double GetMeasLo(string deviceCode, int sersor)
+        public static double GetMeasLo(string deviceCode, int sensor)
         {
             double measLo = 0;
             switch (deviceCode)
             {
-                case DeviceField.ALPHAT30: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.ALPHAT50X: if (sersor == 1) { measLo = -50; } else { measLo = 0; } break;
-                case DeviceField.ALPHATD80: if (sersor == 1) { measLo = -80; } else { measLo = 0; } break;
-                case DeviceField.ALPHATD80S: if (sersor == 1) { measLo = -80; } else { measLo = 0; } break;
-                case DeviceField.ALPHATH30: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.ALPHATUX: if (sersor == 1) { measLo = -200; } else { measLo = 0; } break;
-                case DeviceField.ITAG3: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.ITAG3PRO: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.ITAG4: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.ITAG4BIO: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.ITAG4TH: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.TEMPOD30: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.TEMPOD200XB: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.TEMPOD100XB: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.TEMPODMP: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.TEMPODMPX: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.TEMPODSP: if (sersor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.TEMPOD50X: if (sersor == 1) { measLo = -50; } else { measLo = 0; } break; ;
+                case DeviceField.ALPHAT30: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.ALPHAT50X: if (sensor == 1) { measLo = -50; } else { measLo = 0; } break;
+                case DeviceField.ALPHATD80: if (sensor == 1) { measLo = -80; } else { measLo = 0; } break;
+                case DeviceField.ALPHATD80S: if (sensor == 1) { measLo = -80; } else { measLo = 0; } break;
+                case DeviceField.ALPHATH30: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.ALPHATUX: if (sensor == 1) { measLo = -200; } else { measLo = 0; } break;
+                case DeviceField.ITAG3: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.ITAG3PRO: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.ITAG4: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.ITAG4BIO: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.ITAG4TH: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.TEMPOD30: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.TEMPOD200XB: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.TEMPOD100XB: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.TEMPODMP: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.TEMPODMPX: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.TEMPODSP: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
+                case DeviceField.TEMPOD50X: if (sensor == 1) { measLo = -50; } else { measLo = 0; } break; ;
             }
             return measLo;
         }
 
-        public static double GetMeasHi(string deviceCode, int sersor)
+        public static double GetMeasHi(string deviceCode, int sensor)
         {
             double measHi = 0;
             switch (deviceCode)
             {
-                case DeviceField.ALPHAT30: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ALPHAT50X: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ALPHATD80: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ALPHATD80S: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ALPHATH30: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ALPHATUX: if (sersor == 1) { measHi = 250; } else { measHi = 100; } break;
-                case DeviceField.ITAG3: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ITAG3PRO: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ITAG4: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ITAG4BIO: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.ITAG4TH: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.TEMPOD30: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.TEMPOD200XB: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.TEMPOD100XB: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.TEMPODMP: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.TEMPODMPX: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.TEMPODSP: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.TEMPOD50X: if (sersor == 1) { measHi = 70; } else { measHi = 100; } break; ;
+                case DeviceField.ALPHAT30: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ALPHAT50X: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ALPHATD80: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ALPHATD80S: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ALPHATH30: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ALPHATUX: if (sensor == 1) { measHi = 250; } else { measHi = 100; } break;
+                case DeviceField.ITAG3: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ITAG3PRO: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ITAG4: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ITAG4BIO: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.ITAG4TH: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.TEMPOD30: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.TEMPOD200XB: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.TEMPOD100XB: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.TEMPODMP: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.TEMPODMPX: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.TEMPODSP: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
+                case DeviceField.TEMPOD50X: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break; ;
             }
             return measHi;
         }
 
-        public static string GetBat(string deivceCode, string bat)
+        public static string GetBat(string deviceCode, string bat)
         {
             string result = "";
-            switch (deivceCode)
+            switch (deviceCode)
             {
                 case DeviceField.TEMPOD200XB: result = Extend.IntPause(bat, System.Globalization.NumberStyles.HexNumber).ToString(); break;
                 case DeviceField.ALPHATD80S: result = Extend.IntPause(bat, System.Globalization.NumberStyles.HexNumber).ToString(); break;
@@ -168,10 +168,10 @@ namespace SelsaRio.DataParser.Common
             return result;
         }
 
-        public static bool GetIsCH2(string deivceCode)
+        public static bool GetIsCH2(string deviceCode)
         {
             bool result = false;
-            switch (deivceCode)
+            switch (deviceCode)
             {
                 case DeviceField.ITAG4TH: result = true; break;
                 case DeviceField.ALPHATH30: result = true; break;
@@ -179,10 +179,10 @@ namespace SelsaRio.DataParser.Common
             return result;
         }
 
-        public static string GetDevice(string deivceCode)
+        public static string GetDevice(string deviceCode)
         {
             string result = "";
-            switch (deivceCode)
+            switch (deviceCode)
             {
                 case DeviceField.ALPHAT30: result = "Alpha T30"; break;
                 case DeviceField.ALPHAT50X: result = "Alpha T50X"; break;

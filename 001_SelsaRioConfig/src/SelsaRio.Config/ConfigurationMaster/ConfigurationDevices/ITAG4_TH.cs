@@ -11,12 +11,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         public override byte[] DeviceModel { get; set; }
         public override byte[] FireWare { get; set; }
        
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var gb2312 = Encoding.GetEncoding("gb2312");
-                temp = gb2312.GetBytes(TypeStr);
+                temp = gb2312.GetBytes(text);
             }
         }
 

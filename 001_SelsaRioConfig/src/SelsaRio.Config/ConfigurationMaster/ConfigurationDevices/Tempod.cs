@@ -65,12 +65,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
             }
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
 
@@ -79,8 +79,8 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
             //请求设置项中包含设置目标网址
             if (setting.UploadTarget != null)
             {
-                byte[] aaa = Encoding.ASCII.GetBytes(setting.UploadTarget);
-                datas.Insert(0, 0, aaa);
+                byte[] uploadTarget = Encoding.ASCII.GetBytes(setting.UploadTarget);
+                datas.Insert(0, 0, uploadTarget);
             }
         }
     }
@@ -130,12 +130,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         {
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -186,12 +186,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         {
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -242,12 +242,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         {
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -299,12 +299,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         {
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -355,12 +355,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         {
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -412,12 +412,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         {
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -468,12 +468,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         {
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -526,12 +526,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         }
 
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -583,12 +583,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         }
 
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }
@@ -629,12 +629,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
         }
 
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
-                temp = GB2312Encoding.GetBytes(TypeStr);
+                temp = GB2312Encoding.GetBytes(text);
             }
         }
     }

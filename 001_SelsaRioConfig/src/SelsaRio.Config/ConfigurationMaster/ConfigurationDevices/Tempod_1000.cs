@@ -59,12 +59,12 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
             }
         }
 
-        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string TypeStr)
+        public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
             if (setting.PDFLanguage == 1)
             {
                 var gb2312 = Encoding.GetEncoding("gb2312");
-                temp = gb2312.GetBytes(TypeStr);
+                temp = gb2312.GetBytes(text);
             }
         }
         /// <summary>
@@ -77,8 +77,8 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
             if (setting.UploadTarget != null)
             {
                 //  数据上传地址
-                var temp_TransportType_byte = System.Text.Encoding.ASCII.GetBytes(setting.UploadTarget);
-                datas.Insert(0, 0, temp_TransportType_byte);
+                var uploadTarget = System.Text.Encoding.ASCII.GetBytes(setting.UploadTarget);
+                datas.Insert(0, 0, uploadTarget);
             }
         }
     }

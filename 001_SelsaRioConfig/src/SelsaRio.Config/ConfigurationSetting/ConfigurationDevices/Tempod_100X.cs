@@ -160,13 +160,13 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
            out byte[] Page3)
         {
             TempodPage3 page3 = new TempodPage3();
-            byte[] tripNode = Encoding.ASCII.GetBytes(setting.TripNote);
+            byte[] tripNote = Encoding.ASCII.GetBytes(setting.TripNote);
             if (setting.PDFLanguage == 1)
             {
                 Encoding gb2312 = Encoding.GetEncoding("gb2312");
-                tripNode = gb2312.GetBytes(setting.TripNote);
+                tripNote = gb2312.GetBytes(setting.TripNote);
             }
-            page3.TripNote = tripNode;
+            page3.TripNote = tripNote;
 
             page3.DeviceModel = this.DeviceModel;
             page3.FirmWare = this.FirmWare;
@@ -177,13 +177,13 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
           out byte[] Page4)
         {
             TempodPage4 page4 = new TempodPage4();
-            byte[] pDFReportTitle = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
+            byte[] reportTitle = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
             if (setting.PDFLanguage == 1)
             {
                 Encoding gb2312 = Encoding.GetEncoding("gb2312");
-                pDFReportTitle = gb2312.GetBytes(setting.PDFReportTitle);
+                reportTitle = gb2312.GetBytes(setting.PDFReportTitle);
             }
-            page4.PDFReportTitle = pDFReportTitle;
+            page4.PDFReportTitle = reportTitle;
             page4.DeviceModel = DeviceModel;
             page4.FirmWare = FirmWare;
             TSeries.Page4(page4, out Page4);

@@ -78,44 +78,44 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             if (setting.Sensors.Count > 0)
                 alarmtype = setting.Sensors[0].AlarmModeList.Value;
             page.AlarmType = alarmtype;
-            List<CTempAlarm> alarm = null;
-            CTempAlarm a = null;
+            List<CTempAlarm> tempAlarms = null;
+            CTempAlarm tempAlarm = null;
             if (alarmtype == 1)
             {
-                alarm = new List<CTempAlarm>();
+                tempAlarms = new List<CTempAlarm>();
                 foreach (SensorInfo sensor in setting.Sensors)
                 {
-                    a = new CTempAlarm();
-                    a.AlarmZone = sensor.AlarmZone;
+                    tempAlarm = new CTempAlarm();
+                    tempAlarm.AlarmZone = sensor.AlarmZone;
                     if (sensor.SensorNo == 1 && (sensor.AlarmZone == "H1" || sensor.AlarmZone == "HI" || sensor.AlarmZone == "H1(HI)"))
                     {
-                        a.AlarmType = new byte[1] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "1", sensor.AlarmType.ConvertAlarmType()), 2)) };
+                        tempAlarm.AlarmType = new byte[1] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "1", sensor.AlarmType.ConvertAlarmType()), 2)) };
                     }
 
                     if (sensor.SensorNo == 1 && (sensor.AlarmZone == "L1" || sensor.AlarmZone == "L1(LO)" || sensor.AlarmZone == "LO"))
                     {
-                        a.AlarmType = new byte[1] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "0", sensor.AlarmType.ConvertAlarmType()), 2)) };
+                        tempAlarm.AlarmType = new byte[1] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "0", sensor.AlarmType.ConvertAlarmType()), 2)) };
                     }
-                    a.AlarmLimit = sensor.AlarmLimit.ToString().TempValueToHex().HexToByte();
-                    a.AlarmDelay = sensor.AlarmDelay.Value.ToString("x6").HexToByte();
-                    alarm.Add(a);
+                    tempAlarm.AlarmLimit = sensor.AlarmLimit.ToString().TempValueToHex().HexToByte();
+                    tempAlarm.AlarmDelay = sensor.AlarmDelay.Value.ToString("x6").HexToByte();
+                    tempAlarms.Add(tempAlarm);
                 }
             }
             else if (alarmtype == 2)
             {
-                alarm = new List<CTempAlarm>();
+                tempAlarms = new List<CTempAlarm>();
                 foreach (SensorInfo sensor in setting.Sensors.OrderBy(e => e.AlarmZone))
                 {
-                    a = new CTempAlarm();
-                    a.AlarmZone = sensor.AlarmZone;
-                    a.AlarmType = new byte[1] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, (sensor.AlarmZone.GetIndexByAlarmZone() > 2 ? "0" : "1" ), sensor.AlarmType.ConvertAlarmType()), 2)) };
-                    a.AlarmLimit = sensor.AlarmLimit.ToString().TempValueToHex().HexToByte();
-                    a.AlarmDelay = sensor.AlarmDelay.Value.ToString("x6").HexToByte();
-                    alarm.Add(a);
+                    tempAlarm = new CTempAlarm();
+                    tempAlarm.AlarmZone = sensor.AlarmZone;
+                    tempAlarm.AlarmType = new byte[1] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, (sensor.AlarmZone.GetIndexByAlarmZone() > 2 ? "0" : "1" ), sensor.AlarmType.ConvertAlarmType()), 2)) };
+                    tempAlarm.AlarmLimit = sensor.AlarmLimit.ToString().TempValueToHex().HexToByte();
+                    tempAlarm.AlarmDelay = sensor.AlarmDelay.Value.ToString("x6").HexToByte();
+                    tempAlarms.Add(tempAlarm);
                 }
             }
 
-            page.TempAlarms = alarm;
+            page.TempAlarms = tempAlarms;
             page.Unit = setting.Unit.Value.ToString("x2").HexToByte();
             page.PDFDST = Convert.ToInt32(setting.PDFDST).ToString("X2").HexToByte();
             page.PDFTimeZone = setting.PDFTimeZone.ParseTimezone();
@@ -157,14 +157,14 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         public override void BuildPage4(ConfigurationInfo setting, out byte[] Page4)
         {
             TempodPage4 page = new TempodPage4();
-            byte[] pdft = System.Text.Encoding.ASCII.GetBytes(setting.PDFReportTitle);
+            byte[] reportTitle = System.Text.Encoding.ASCII.GetBytes(setting.PDFReportTitle);
             if (setting.PDFLanguage == 1)
             {
                 System.Text.Encoding gb2312 = System.Text.Encoding.GetEncoding("gb2312");
-                pdft = gb2312.GetBytes(setting.PDFReportTitle);
+                reportTitle = gb2312.GetBytes(setting.PDFReportTitle);
             }
 
-            page.PDFReportTitle = pdft;
+            page.PDFReportTitle = reportTitle;
             page.DeviceModel = this.DeviceModel;
             page.FirmWare = this.FirmWare;
             this.TSeries.Page4(page, out Page4);

@@ -90,34 +90,34 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             if (almType == (int)Constants.AlarmModeEnum.Separately)
             {
                 CTempAlarms = new List<CTempAlarm>();
-                foreach (var keypair in setting.Sensors)
+                foreach (var sensor in setting.Sensors)
                 {
                     CTempAlarm CA = new CTempAlarm();
-                    CA.AlarmZone = keypair.AlarmZone;
-                    if (keypair.SensorNo == 1 && (keypair.AlarmZone == "H1" || keypair.AlarmZone == "HI" || keypair.AlarmZone == "H1(HI)"))
+                    CA.AlarmZone = sensor.AlarmZone;
+                    if (sensor.SensorNo == 1 && (sensor.AlarmZone == "H1" || sensor.AlarmZone == "HI" || sensor.AlarmZone == "H1(HI)"))
                     {
-                        CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "1", Utils.ConvertAlarmType(keypair.AlarmType)), 2)) };
+                        CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "1", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
                     }
 
-                    if (keypair.SensorNo == 1 && (keypair.AlarmZone == "L1" || keypair.AlarmZone == "L1(LO)" || keypair.AlarmZone == "LO"))
+                    if (sensor.SensorNo == 1 && (sensor.AlarmZone == "L1" || sensor.AlarmZone == "L1(LO)" || sensor.AlarmZone == "LO"))
                     {
-                        CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "0", Utils.ConvertAlarmType(keypair.AlarmType)), 2)) };
+                        CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, "0", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
                     }
-                    CA.AlarmLimit = Utils.TempValueToHex(keypair.AlarmLimit.ToString()).HexToByte();
-                    CA.AlarmDelay = keypair.AlarmDelay.Value.ToString("x6").HexToByte();
+                    CA.AlarmLimit = Utils.TempValueToHex(sensor.AlarmLimit.ToString()).HexToByte();
+                    CA.AlarmDelay = sensor.AlarmDelay.Value.ToString("x6").HexToByte();
                     CTempAlarms.Add(CA);
                 }
             }
             else if (almType == (int)Constants.AlarmModeEnum.Lump)
             {
                 CTempAlarms = new List<CTempAlarm>();
-                foreach (var keypair in setting.Sensors.OrderBy(e => e.AlarmZone))
+                foreach (var sensor in setting.Sensors.OrderBy(e => e.AlarmZone))
                 {
                     CTempAlarm CA = new CTempAlarm();
-                    CA.AlarmZone = keypair.AlarmZone;
-                    CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, Utils.GetIndexByAlarmZone(keypair.AlarmZone) <= 2 ? "1" : "0", Utils.ConvertAlarmType(keypair.AlarmType)), 2)) };
-                    CA.AlarmLimit = Utils.TempValueToHex(keypair.AlarmLimit.ToString()).HexToByte();
-                    CA.AlarmDelay = keypair.AlarmDelay.Value.ToString("x6").HexToByte();
+                    CA.AlarmZone = sensor.AlarmZone;
+                    CA.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}00000{2}", 1, Utils.GetIndexByAlarmZone(sensor.AlarmZone) <= 2 ? "1" : "0", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
+                    CA.AlarmLimit = Utils.TempValueToHex(sensor.AlarmLimit.ToString()).HexToByte();
+                    CA.AlarmDelay = sensor.AlarmDelay.Value.ToString("x6").HexToByte();
                     CTempAlarms.Add(CA);
                 }
             }
