@@ -184,7 +184,7 @@ namespace SelsaRio.DataParser
                 //验签
                 if (eCDSASigner.VerifySignature(hash, rr, ss))
                 {
-                    var dataMaster = ConvertModel(strRaw, out bool status, out int? errorCode, out string errorMessage, SelsaRio.DataParser.Common.EnumType.DataSource.Client, completeJsonModel.ECDSA);
+                    var dataMaster = ConvertModel(strRaw, out bool status, out int? errorCode, out string errorMessage, DataSource.Client, completeJsonModel.ECDSA);
                     result.Status = status;
                     result.ErrorCode = errorCode;
                     result.DataInfo = dataMaster;
@@ -346,7 +346,7 @@ namespace SelsaRio.DataParser
                     }
                 }
                 #endregion
-                var dataMaster = ConvertModel(jsonStr.HexToValueString(), out bool status, out int? errorCode, out string errorMessage, SelsaRio.DataParser.Common.EnumType.DataSource.Client);
+                var dataMaster = ConvertModel(jsonStr.HexToValueString(), out bool status, out int? errorCode, out string errorMessage, DataSource.Client);
                 result.Status = status;
                 result.ErrorCode = errorCode;
                 result.DataInfo = dataMaster;
@@ -444,7 +444,6 @@ namespace SelsaRio.DataParser
             errorCode = null;
             errorMessage = null;
 
-            JsonSerializerSettings settings = new JsonSerializerSettings();
             JsonModel jsonModel = JsonConvert.DeserializeObject<JsonModel>(jsonStr);
             #region 转换数据
             DataMaster model = new DataMaster();

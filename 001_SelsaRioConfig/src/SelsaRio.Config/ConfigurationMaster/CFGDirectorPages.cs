@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using SelsaRio.Config.Common;
 
 namespace SelsaRio.Config.ConfigurationMaster
@@ -8,11 +7,11 @@ namespace SelsaRio.Config.ConfigurationMaster
     {
         public void Construct(CfgFileCreator builder, ConfigurationInfo setting, FileStream stream)
         {
-            byte[] bytesPage1 = Enumerable.Repeat((byte)0xff, 512).ToArray();
-            byte[] bytesPage2 = Enumerable.Repeat((byte)0xff, 512).ToArray();
-            byte[] bytesPage3 = Enumerable.Repeat((byte)0xff, 512).ToArray();
-            byte[] bytesPage4 = Enumerable.Repeat((byte)0xff, 512).ToArray();
-            byte[] bytesPage5 = Enumerable.Repeat((byte)0xff, 512).ToArray();
+            byte[] bytesPage1;
+            byte[] bytesPage2;
+            byte[] bytesPage3;
+            byte[] bytesPage4;
+            byte[] bytesPage5;
             builder.BuildPage1(setting, out bytesPage1);
             builder.BuildPage2(setting, out bytesPage2);
             builder.BuildPage3(setting, out bytesPage3);

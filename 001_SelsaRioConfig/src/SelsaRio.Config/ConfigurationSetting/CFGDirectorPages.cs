@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using System.IO.Compression;
 
 namespace SelsaRio.Config.ConfigurationSetting
@@ -8,11 +7,11 @@ namespace SelsaRio.Config.ConfigurationSetting
     {
         public void Construct(CFGBuilderPage builder, ConfigurationInfo setting, FileStream stream)
         {
-            byte[] page1 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
-            byte[] page2 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
-            byte[] page3 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
-            byte[] page4 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
-            byte[] page5 = Enumerable.Repeat((byte)0xff, 512).ToArray<byte>();
+            byte[] page1;
+            byte[] page2;
+            byte[] page3;
+            byte[] page4;
+            byte[] page5;
 
             builder.BuildPage1(setting, out page1);
             builder.BuildPage2(setting, out page2);

@@ -119,7 +119,7 @@ namespace SelsaRio.DataParser.Common
                 case DeviceField.TEMPODMP: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
                 case DeviceField.TEMPODMPX: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
                 case DeviceField.TEMPODSP: if (sensor == 1) { measLo = -30; } else { measLo = 0; } break;
-                case DeviceField.TEMPOD50X: if (sensor == 1) { measLo = -50; } else { measLo = 0; } break; ;
+                case DeviceField.TEMPOD50X: if (sensor == 1) { measLo = -50; } else { measLo = 0; } break;
             }
             return measLo;
         }
@@ -146,7 +146,7 @@ namespace SelsaRio.DataParser.Common
                 case DeviceField.TEMPODMP: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
                 case DeviceField.TEMPODMPX: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
                 case DeviceField.TEMPODSP: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
-                case DeviceField.TEMPOD50X: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break; ;
+                case DeviceField.TEMPOD50X: if (sensor == 1) { measHi = 70; } else { measHi = 100; } break;
             }
             return measHi;
         }

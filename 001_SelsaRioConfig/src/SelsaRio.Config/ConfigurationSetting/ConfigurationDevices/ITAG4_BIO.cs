@@ -19,7 +19,6 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
         public override void BuildPage1(ConfigurationInfo setting, out byte[] Page1)
         {
-            Page1 = null;
             Itag4Page1 page1 = new Itag4Page1();
             page1.DeviceModel = Utils.HexToByte(setting.DeviceCode);
             page1.FirmWare = Utils.HexToByte(Utils.DecimalToHex(setting.MinFw));
@@ -28,7 +27,6 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         }
         public override void BuildPage2(ConfigurationInfo setting, out byte[] Page2)
         {
-            Page2 = null;
             Itag4Page2 page2 = new Itag4Page2();
             page2.LoggingInterval = Utils.HexToByte(setting.LoggingInterval.Value.ToString("x4"));
             page2.LoggingCycle = Utils.HexToByte(setting.LoggingCycle.Value.ToString("x4"));
@@ -112,7 +110,6 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         }
         public override void BuildPage3(ConfigurationInfo setting, out byte[] Page3)
         {
-            Page3 = null;
             Itag4Page3 page3 = new Itag4Page3();
             page3.TripNote = Encoding.ASCII.GetBytes(setting.TripNote);
             page3.DeviceModel = this.DeviceModel;
@@ -121,7 +118,6 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         }
         public override void BuildPage4(ConfigurationInfo setting, out byte[] Page4)
         {
-            Page4 = null;
             Itag4Page4 page4 = new Itag4Page4();
             page4.PDFReportTitle = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
             page4.DeviceModel = this.DeviceModel;

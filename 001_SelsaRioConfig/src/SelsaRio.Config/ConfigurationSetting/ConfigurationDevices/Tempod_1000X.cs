@@ -106,7 +106,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     item.AlarmZone = sensor.AlarmZone;
                     if (sensor.SensorNo == 1 && (sensor.AlarmZone == "H1" || sensor.AlarmZone == "H1(HI)" || sensor.AlarmZone == "HI"))
                     {
-                        item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", (object)Convert.ToInt32(1), (object)Convert.ToInt32("1"), "00000", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
+                        item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", 1, 1, "00000", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
                         item.AlarmLimit = Utils.HexToByte(Utils.TUXTempValueToHex(sensor.AlarmLimit.ToString()));
                         item.AlarmDelay = Utils.HexToByte(sensor.AlarmDelay.Value.ToString("x6"));
 
@@ -114,7 +114,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     }
                     if (sensor.SensorNo == 1 && (sensor.AlarmZone == "L1" || sensor.AlarmZone == "L1(LO)" || sensor.AlarmZone == "LO"))
                     {
-                        item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", (object)Convert.ToInt32(1), (object)Convert.ToInt32("0"), "00000", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
+                        item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", 1, 0, "00000", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
                         item.AlarmLimit = Utils.HexToByte(Utils.TUXTempValueToHex(sensor.AlarmLimit.ToString()));
                         item.AlarmDelay = Utils.HexToByte(sensor.AlarmDelay.Value.ToString("x6"));
 
@@ -135,12 +135,12 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
                     if (sensor.AlarmZone == "H4" || sensor.AlarmZone == "L4")
                     {
-                        item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", (object)Convert.ToInt32(0), (object)Convert.ToInt32(index > 3 ? "0" : "1"), "00000", "0"), 2)) };
+                        item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", 0, index > 3 ? 0 : 1, "00000", "0"), 2)) };
 
                     }
                     else
                     {
-                        item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", (object)Convert.ToInt32(1), (object)Convert.ToInt32(index > 3 ? "0" : "1"), "00000", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
+                        item.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32(string.Format("{0}{1}{2}{3}", 1, index > 3 ? 0 : 1, "00000", Utils.ConvertAlarmType(sensor.AlarmType)), 2)) };
                         item.AlarmLimit = Utils.HexToByte(Utils.TUXTempValueToHex(sensor.AlarmLimit.ToString()));
                         item.AlarmDelay = Utils.HexToByte(sensor.AlarmDelay.Value.ToString("x6"));
 

@@ -38,7 +38,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         public override void BuildPage1(ConfigurationInfo setting,
            out byte[] Page1)
         {
-            TempodPage1 page1 = new TempodPage1() { };
+            TempodPage1 page1 = new TempodPage1();
             page1.DeviceModel = Utils.HexToByte(setting.DeviceCode);
             page1.FirmWare = Utils.HexToByte(Utils.DecimalToHex(setting.MinFw));
             page1.CFGFileTimeZone = Utils.ParseTimezone(setting.CFGFileTimeZone);

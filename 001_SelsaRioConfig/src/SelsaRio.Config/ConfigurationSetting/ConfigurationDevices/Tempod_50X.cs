@@ -127,8 +127,8 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             TP2.Unit = setting.Unit.Value.ToString("x2").HexToByte();
             TP2.PDFDST = Convert.ToInt32(setting.PDFDST).ToString("X2").HexToByte();
             TP2.PDFTimeZone = Utils.ParseTimezone(setting.PDFTimeZone);
-            TP2.PDFLanguage = new byte[] { Convert.ToByte((object)setting.PDFLanguage) };
-            TP2.PDFDateFormat = new byte[] { Convert.ToByte((object)setting.PDFDateFormat) };
+            TP2.PDFLanguage = new byte[] { Convert.ToByte(setting.PDFLanguage) };
+            TP2.PDFDateFormat = new byte[] { Convert.ToByte(setting.PDFDateFormat) };
             TP2.PDFShowDataList = new byte[] { Convert.ToByte((setting.PDFShowDataList == true) ? "1" : "0") };
             TP2.ShipmentNumber = Encoding.ASCII.GetBytes(setting.ShipmentNumber);
             TP2.CompanyNumber = Encoding.ASCII.GetBytes(setting.CompanyNumber);

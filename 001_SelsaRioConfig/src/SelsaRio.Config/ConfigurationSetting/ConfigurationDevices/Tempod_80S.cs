@@ -81,7 +81,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                         ctempAlarm.AlarmType = new byte[] { Convert.ToByte(Convert.ToInt32($"{"1"}{"0"}{"00000"}{Utils.ConvertAlarmType(item.AlarmType)}", 2)) };
                     }
 
-                    ctempAlarm.AlarmLimit = Utils.HexToByte(Utils.TempValueToHex(item.AlarmLimit.ToString())); ;
+                    ctempAlarm.AlarmLimit = Utils.HexToByte(Utils.TempValueToHex(item.AlarmLimit.ToString()));
                     ctempAlarm.AlarmDelay = Utils.HexToByte(item.AlarmDelay.Value.ToString("x6"));
                     ctempAlarms.Add(ctempAlarm);
                 }
