@@ -140,15 +140,15 @@ namespace SelsaRio.Config.ConfigurationMaster
             datas.Insert(0, 2, Utils.HexToByte(setting.LoggingCycle.Value.ToString("x4")));
             switch (setting.StartMode)
             {
-                case 1:
+                case (int)StartMode.Manual:
                     datas.Insert(0, 4, 0xF8);
                     datas.Insert(0, 5, Utils.HexToByte(setting.StartDelay.Value.ToString("X4")));
                     break;
-                case 2:
+                case (int)StartMode.Auto:
                     datas.Insert(0, 4, 0x8F);
                     datas.Insert(0, 7, Utils.HexToByte(Utils.DateTimeToHex(setting.StartTime.Value)));
                     break;
-                case 3:
+                case (int)StartMode.Temp:
                     switch (setting.TempCondOperator)
                     {
                         case 1: datas.Insert(0, 4, 0x81); break;

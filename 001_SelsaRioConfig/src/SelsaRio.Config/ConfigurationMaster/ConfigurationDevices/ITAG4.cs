@@ -15,7 +15,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var gb2312 = Encoding.GetEncoding("gb2312");
                 temp = gb2312.GetBytes(text);

@@ -67,7 +67,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -132,7 +132,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -188,7 +188,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -244,7 +244,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -301,7 +301,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -357,7 +357,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -414,7 +414,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -470,7 +470,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -528,7 +528,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -585,7 +585,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);
@@ -631,7 +631,7 @@ namespace SelsaRio.Config.ConfigurationMaster.ConfigurationDevices
 
         public override void Gb2312(ref byte[] temp, ConfigurationInfo setting, string text)
         {
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var GB2312Encoding = Encoding.GetEncoding("gb2312");
                 temp = GB2312Encoding.GetBytes(text);

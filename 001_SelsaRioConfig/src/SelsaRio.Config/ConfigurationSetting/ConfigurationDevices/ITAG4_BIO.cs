@@ -31,11 +31,11 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             page2.LoggingInterval = Utils.HexToByte(setting.LoggingInterval.Value.ToString("x4"));
             page2.LoggingCycle = Utils.HexToByte(setting.LoggingCycle.Value.ToString("x4"));
             page2.StartMode = setting.StartMode;
-            if (setting.StartMode == 1)
+            if (setting.StartMode == (int)StartMode.Manual)
             {
                 page2.StartDelay = Utils.HexToByte(setting.StartDelay.Value.ToString("X4"));
             }
-            else if (setting.StartMode == 2)
+            else if (setting.StartMode == (int)StartMode.Auto)
             {
                 page2.StartTime = Utils.HexToByte(Utils.DateTimeToHex(setting.StartTime.Value));
             }
@@ -50,7 +50,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             }
             page2.AlarmType = AlarmType;
             List<CTempAlarm> TemAlarmsList = null;
-            if (AlarmType == 1)
+            if (AlarmType == (int)Constants.AlarmModeEnum.Separately)
             {
                 TemAlarmsList = new List<CTempAlarm>();
                 foreach (var item in setting.Sensors)
@@ -74,7 +74,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     TemAlarmsList.Add(cTempAlarm);
                 }
             }
-            else if (AlarmType == 2)
+            else if (AlarmType == (int)Constants.AlarmModeEnum.Lump)
             {
                 TemAlarmsList = new List<CTempAlarm>();
                 var CurrentSensorList = from e in setting.Sensors

@@ -38,10 +38,10 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             switch (setting.StartMode)
             {
-                case 1:
+                case (int)StartMode.Manual:
                     page.StartDelay = Utils.HexToByte(setting.StartDelay.Value.ToString("X4"));
                     break;
-                case 2:
+                case (int)StartMode.Auto:
                     page.StartTime = Utils.HexToByte(Utils.DateTimeToHex(setting.StartTime.Value));
                     break;
 
@@ -58,7 +58,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             page.AlarmType = alarmmode;
             List<Series.CTempAlarm> TempAlarms = null;
-            if (alarmmode == 1)
+            if (alarmmode == (int)Constants.AlarmModeEnum.Separately)
             {
                 TempAlarms = new List<Series.CTempAlarm>();
 

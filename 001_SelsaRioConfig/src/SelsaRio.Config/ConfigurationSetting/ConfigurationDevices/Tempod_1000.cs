@@ -96,7 +96,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
 
 
-            if (AlarmType == 1)
+            if (AlarmType == (int)Constants.AlarmModeEnum.Separately)
             {
                 list = new List<CTempAlarm>();
                 foreach (SensorInfo sensor in setting.Sensors)
@@ -123,7 +123,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 }
 
             }
-            else if (AlarmType == 2)
+            else if (AlarmType == (int)Constants.AlarmModeEnum.Lump)
             {
                 list = new List<CTempAlarm>();
                 foreach (SensorInfo sensor in setting.Sensors)

@@ -60,15 +60,15 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             page2.StartMode = setting.StartMode;
             page2.TempCondOperator = setting.TempCondOperator;
 
-            if (setting.StartMode == 1)
+            if (setting.StartMode == (int)StartMode.Manual)
             {
                 page2.StartDelay = Utils.HexToByte(setting.StartDelay.Value.ToString("X4"));
             }
-            else if (setting.StartMode == 2)
+            else if (setting.StartMode == (int)StartMode.Auto)
             {
                 page2.StartTime = Utils.HexToByte(Utils.DateTimeToHex(setting.StartTime.Value));
             }
-            else if (setting.StartMode == 3)
+            else if (setting.StartMode == (int)StartMode.Temp)
             {
                 if (setting.TempCondHi != null)
                 {
@@ -90,7 +90,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             }
             page2.AlarmType = alarmType;
             List<CTempAlarm> tempAlarms = null;
-            if (alarmType == 1)//All
+            if (alarmType == (int)Constants.AlarmModeEnum.Separately)//All
             {
                 tempAlarms = new List<CTempAlarm>();
                 foreach (var item in setting.Sensors)
@@ -114,7 +114,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     tempAlarms.Add(tempAlarm);
                 }
             }
-            else if (alarmType == 2)//Priority
+            else if (alarmType == (int)Constants.AlarmModeEnum.Lump)//Priority
             {
                 tempAlarms = new List<CTempAlarm>();
                 foreach (var item in setting.Sensors.OrderBy(e => e.AlarmZone))
@@ -161,7 +161,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage3 page3 = new TempodPage3();
             byte[] tripNote = Encoding.ASCII.GetBytes(setting.TripNote);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 Encoding gb2312 = Encoding.GetEncoding("gb2312");
                 tripNote = gb2312.GetBytes(setting.TripNote);
@@ -178,7 +178,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage4 page4 = new TempodPage4();
             byte[] reportTitle = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 Encoding gb2312 = Encoding.GetEncoding("gb2312");
                 reportTitle = gb2312.GetBytes(setting.PDFReportTitle);

@@ -57,15 +57,15 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             page.LoggingCycle = setting.LoggingCycle.Value.ToString("x4").HexToByte();
             page.StartMode = setting.StartMode;
             page.TempCondOperator = setting.TempCondOperator;
-            if (setting.StartMode == 1)
+            if (setting.StartMode == (int)StartMode.Manual)
             {
                 page.StartDelay = setting.StartDelay.Value.ToString("X4").HexToByte();
             }
-            else if (setting.StartMode == 2)
+            else if (setting.StartMode == (int)StartMode.Auto)
             {
                 page.StartTime = setting.StartTime.Value.DateTimeToHex().HexToByte();
             }
-            else if (setting.StartMode == 3)
+            else if (setting.StartMode == (int)StartMode.Temp)
             {
                 if (setting.TempCondHi != null)
                     page.TempCondHi = setting.TempCondHi.Value.ToString().TUXTempValueToHex().HexToByte();
@@ -80,7 +80,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             page.AlarmType = alarmtype;
             List<CTempAlarm> tempAlarms = null;
             CTempAlarm tempAlarm = null;
-            if (alarmtype == 1)
+            if (alarmtype == (int)Constants.AlarmModeEnum.Separately)
             {
                 tempAlarms = new List<CTempAlarm>();
                 foreach (SensorInfo sensor in setting.Sensors)
@@ -101,7 +101,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     tempAlarms.Add(tempAlarm);
                 }
             }
-            else if (alarmtype == 2)
+            else if (alarmtype == (int)Constants.AlarmModeEnum.Lump)
             {
                 tempAlarms = new List<CTempAlarm>();
                 foreach (SensorInfo sensor in setting.Sensors.OrderBy(e => e.AlarmZone))
@@ -138,7 +138,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             TempodPage3 page = new TempodPage3();
 
             byte[] tripnoteBytes = System.Text.Encoding.ASCII.GetBytes(setting.TripNote);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 System.Text.Encoding gb2312 = System.Text.Encoding.GetEncoding("gb2312");
                 tripnoteBytes = gb2312.GetBytes(setting.TripNote);
@@ -158,7 +158,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage4 page = new TempodPage4();
             byte[] reportTitle = System.Text.Encoding.ASCII.GetBytes(setting.PDFReportTitle);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 System.Text.Encoding gb2312 = System.Text.Encoding.GetEncoding("gb2312");
                 reportTitle = gb2312.GetBytes(setting.PDFReportTitle);

@@ -59,15 +59,15 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             page.StartMode = setting.StartMode;
             page.TempCondOperator = setting.TempCondOperator;
 
-            if (setting.StartMode == 1)
+            if (setting.StartMode == (int)StartMode.Manual)
             {
                 page.StartDelay = setting.StartDelay.Value.ToString("X4").HexToByte();
             }
-            else if (setting.StartMode == 2)
+            else if (setting.StartMode == (int)StartMode.Auto)
             {
                 page.StartTime = setting.StartTime.Value.DateTimeToHex().HexToByte();
             }
-            else if (setting.StartMode == 3)
+            else if (setting.StartMode == (int)StartMode.Temp)
             {
                 if (setting.TempCondHi != null)
                     page.TempCondHi = setting.TempCondHi.Value.ToString().TUXTempValueToHex().HexToByte();
@@ -82,7 +82,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             page.AlarmType = alarmtype;
             List<CTempAlarm> tempAlarms = null;
             CTempAlarm tempAlarm = null;
-            if (alarmtype == 1)
+            if (alarmtype == (int)Constants.AlarmModeEnum.Separately)
             {
                 tempAlarms = new List<CTempAlarm>();
                 foreach (SensorInfo sensor in setting.Sensors)
@@ -103,7 +103,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     tempAlarms.Add(tempAlarm);
                 }
             }
-            else if (alarmtype == 2)
+            else if (alarmtype == (int)Constants.AlarmModeEnum.Lump)
             {
                 tempAlarms = new List<CTempAlarm>();
                 foreach (SensorInfo sensor in setting.Sensors.OrderBy(e => e.AlarmZone))
@@ -141,7 +141,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage3 page = new TempodPage3();
             byte[] tripnoteBytes = System.Text.Encoding.ASCII.GetBytes(setting.TripNote);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 System.Text.Encoding gb2312 = System.Text.Encoding.GetEncoding("gb2312");
                 tripnoteBytes = gb2312.GetBytes(setting.TripNote);
@@ -161,7 +161,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage4 page = new TempodPage4();
             byte[] reportTitle = System.Text.Encoding.ASCII.GetBytes(setting.PDFReportTitle);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 System.Text.Encoding gb2312 = System.Text.Encoding.GetEncoding("gb2312");
                 reportTitle = gb2312.GetBytes(setting.PDFReportTitle);

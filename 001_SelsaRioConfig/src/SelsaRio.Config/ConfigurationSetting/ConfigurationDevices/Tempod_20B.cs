@@ -39,15 +39,15 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             model.LoggingCycle = Utils.HexToByte(setting.LoggingCycle.Value.ToString("x4"));
             model.StartMode = setting.StartMode;
             model.TempCondOperator = setting.TempCondOperator;
-            if (setting.StartMode == 1)
+            if (setting.StartMode == (int)StartMode.Manual)
             {
                 model.StartDelay = Utils.HexToByte(setting.StartDelay.Value.ToString("X4"));
             }
-            else if (setting.StartMode == 2)
+            else if (setting.StartMode == (int)StartMode.Auto)
             {
                 model.StartTime = Utils.HexToByte(Utils.DateTimeToHex(setting.StartTime.Value));
             }
-            else if (setting.StartMode == 3)
+            else if (setting.StartMode == (int)StartMode.Temp)
             {
 
                 if (setting.TempCondHi != null)
@@ -63,7 +63,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 type = setting.Sensors[0].AlarmModeList.Value;
             model.AlarmType = type;
             List<CTempAlarm> LimitTemp = null;
-            if (type == 1)//双限报警
+            if (type == (int)Constants.AlarmModeEnum.Separately)//双限报警
             {
                 LimitTemp = new List<CTempAlarm>();
                 foreach (var item in setting.Sensors)
@@ -84,7 +84,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                 }
 
             }
-            else if (type == 2)
+            else if (type == (int)Constants.AlarmModeEnum.Lump)
             {
                 LimitTemp = new List<CTempAlarm>();
                 foreach (var item in setting.Sensors.OrderBy(e => e.AlarmZone))
@@ -118,7 +118,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             var model = new TempodPage3();
             var TripNote = Encoding.ASCII.GetBytes(setting.TripNote);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var gb2312 = Encoding.GetEncoding("gb2312");//支持中文
                 TripNote = gb2312.GetBytes(setting.TripNote);
@@ -135,7 +135,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             var model = new TempodPage4();
 
             var PDFReportTitle = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var gb2312 = Encoding.GetEncoding("gb2312");//支持中文
                 PDFReportTitle = gb2312.GetBytes(setting.PDFReportTitle);

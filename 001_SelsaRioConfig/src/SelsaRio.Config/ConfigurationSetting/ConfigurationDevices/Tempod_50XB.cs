@@ -59,15 +59,15 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             TP2.StartMode = setting.StartMode;
             TP2.TempCondOperator = setting.TempCondOperator;
 
-            if (setting.StartMode == 1)
+            if (setting.StartMode == (int)StartMode.Manual)
             {
                 TP2.StartDelay = setting.StartDelay.Value.ToString("X4").HexToByte();
             }
-            else if (setting.StartMode == 2)
+            else if (setting.StartMode == (int)StartMode.Auto)
             {
                 TP2.StartTime = Utils.DateTimeToHex(setting.StartTime.Value).HexToByte();
             }
-            else if (setting.StartMode == 3)
+            else if (setting.StartMode == (int)StartMode.Temp)
             {
                 if (setting.TempCondHi.HasValue)
                 {
@@ -142,7 +142,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage3 TP3 = new TempodPage3();
             byte[] tripNote = Encoding.ASCII.GetBytes(setting.TripNote);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var gb2312 = Encoding.GetEncoding("gb2312");
                 tripNote = gb2312.GetBytes(setting.TripNote);
@@ -157,7 +157,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage4 TP4 = new TempodPage4();
             byte[] PDFReportTitle = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 var gb2312 = Encoding.GetEncoding("gb2312");
                 PDFReportTitle = gb2312.GetBytes(setting.PDFReportTitle);

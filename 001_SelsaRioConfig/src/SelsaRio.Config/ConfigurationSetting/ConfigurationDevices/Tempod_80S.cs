@@ -46,13 +46,13 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
             PageObj.TempCondOperator = setting.TempCondOperator;
             switch (setting.StartMode)
             {
-                case 1:
+                case (int)StartMode.Manual:
                     PageObj.StartDelay = Utils.HexToByte(setting.StartDelay.Value.ToString("X4"));
                     break;
-                case 2:
+                case (int)StartMode.Auto:
                     PageObj.StartTime = Utils.HexToByte(Utils.DateTimeToHex(setting.StartTime.Value));
                     break;
-                case 3:
+                case (int)StartMode.Temp:
                     if (setting.TempCondHi != null) { PageObj.TempCondHi = Utils.HexToByte(Utils.TUXTempValueToHex(setting.TempCondHi.Value.ToString())); }
                     if (setting.TempCondLo != null) { PageObj.TempCondLo = Utils.HexToByte(Utils.TUXTempValueToHex(setting.TempCondLo.Value.ToString())); }
                     break;
@@ -64,7 +64,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
 
             PageObj.AlarmType = alarmType;
             List<CTempAlarm> ctempAlarms = null;
-            if (alarmType == 1)
+            if (alarmType == (int)Constants.AlarmModeEnum.Separately)
             {
                 ctempAlarms = new List<CTempAlarm>();
                 foreach (var item in setting.Sensors)
@@ -86,7 +86,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
                     ctempAlarms.Add(ctempAlarm);
                 }
             }
-            else if (alarmType == 2)
+            else if (alarmType == (int)Constants.AlarmModeEnum.Lump)
             {
                 ctempAlarms = new List<CTempAlarm>();
                 foreach (var item in setting.Sensors.OrderBy(e => e.AlarmZone))
@@ -124,7 +124,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage3 PageObj = new TempodPage3();
             byte[] bytes = Encoding.ASCII.GetBytes(setting.TripNote);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 Encoding encoding = Encoding.GetEncoding("gb2312");
                 bytes = encoding.GetBytes(setting.TripNote);
@@ -144,7 +144,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationDevices
         {
             TempodPage4 PageObj = new TempodPage4();
             byte[] bytes = Encoding.ASCII.GetBytes(setting.PDFReportTitle);
-            if (setting.PDFLanguage == 1)
+            if (setting.PDFLanguage == (int)PDFLanguage.CN)
             {
                 Encoding encoding = Encoding.GetEncoding("gb2312");
                 bytes = encoding.GetBytes(setting.PDFReportTitle);

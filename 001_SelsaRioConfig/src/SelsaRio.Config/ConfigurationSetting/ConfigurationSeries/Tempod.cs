@@ -35,19 +35,19 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationSeries
             cfg.Insert(0, 0, page.LoggingInterval);
             cfg.Insert(0, 2, page.LoggingCycle);
             byte[] mode = new byte[2];
-            if (page.StartMode == 1)
+            if (page.StartMode == (int)StartMode.Manual)
             {
                 mode = Utils.HexToByte("F8");
                 cfg.Insert(0, 4, mode);
                 cfg.Insert(0, 5, page.StartDelay);
             }
-            else if (page.StartMode == 2)
+            else if (page.StartMode == (int)StartMode.Auto)
             {
                 mode = Utils.HexToByte("8F");
                 cfg.Insert(0, 4, mode);
                 cfg.Insert(0, 7, page.StartTime);
             }
-            else if (page.StartMode == 3)
+            else if (page.StartMode == (int)StartMode.Temp)
             {
                 switch (page.TempCondOperator)
                 {
@@ -81,7 +81,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationSeries
 
             cfg.Insert(2, 1, new byte[5]);
             cfg.Insert(2, 0, Utils.HexToByte(page.AlarmType.ToString("x2")));
-            if (page.AlarmType == 1)
+            if (page.AlarmType == (int)Constants.AlarmModeEnum.Separately)
             {
                 foreach (var ta in page.TempAlarms)
                 {
@@ -100,7 +100,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationSeries
                     }
                 }
             }
-            else if (page.AlarmType == 2)
+            else if (page.AlarmType == (int)Constants.AlarmModeEnum.Lump)
             {
                 foreach (var ta in page.TempAlarms)
                 {

@@ -35,17 +35,17 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationSeries
 
             switch (page.StartMode)
             {
-                case 1:
+                case (int)StartMode.Manual:
                     parameter = Utils.HexToByte("F8");
                     Page2Info.Insert(0, 4, parameter);
                     Page2Info.Insert(0, 5, page.StartDelay);
                     break;
-                case 2:
+                case (int)StartMode.Auto:
                     parameter = Utils.HexToByte("8F");
                     Page2Info.Insert(0, 4, parameter);
                     Page2Info.Insert(0, 7, page.StartTime);
                     break;
-                case 3:
+                case (int)StartMode.Temp:
                     switch (page.TempCondOperator)
                     {
                         case 1:
@@ -87,7 +87,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationSeries
             //Insert AlarmMode
             Page2Info.Insert(2, 0, Utils.HexToByte(page.AlarmType.ToString("x2")));
 
-            if (page.AlarmType == 1)
+            if (page.AlarmType == (int)Constants.AlarmModeEnum.Separately)
             {
                 foreach (CTempAlarm alarm in page.TempAlarms)
                 {
@@ -107,7 +107,7 @@ namespace SelsaRio.Config.ConfigurationSetting.ConfigurationSeries
                     }
                 }
             }
-            else if (page.AlarmType == 2)
+            else if (page.AlarmType == (int)Constants.AlarmModeEnum.Lump)
             {
                 int index = 0;
                 foreach (CTempAlarm alarm in page.TempAlarms)
