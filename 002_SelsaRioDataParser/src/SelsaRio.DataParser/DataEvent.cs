@@ -11,11 +11,11 @@ namespace SelsaRio.DataParser
         public String Loc { get; set; }
 
         //This is necessary to be able to do a .Sort() on the List<DataEvent> DataEvents member
-        public int CompareTo(DataEvent obj_)
+        public int CompareTo(DataEvent other)
         {
-            if (DateTime.Compare(Time.Value, obj_.Time.Value) > 0)
+            if (DateTime.Compare(Time.Value, other.Time.Value) > 0)
                 return 1;
-            else if (DateTime.Compare(Time.Value, obj_.Time.Value) == 0)
+            else if (DateTime.Compare(Time.Value, other.Time.Value) == 0)
                 return 0;
             else
                 return -1;
